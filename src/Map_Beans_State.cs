@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class Map_Beans_State : MonoBehaviour,IPointerDownHandler, IPointerUpHandler,IPointerEnterHandler, IPointerExitHandler
+{
+    public GameObject window_items;
+    bool enter;
+
+    /// <summary>
+    /// Shows or hides the window half a second after entering, based on whether the pointer is
+    /// still there.
+    /// </summary>
+    void Actived()
+    {
+        window_items.SetActive(enter);
+        AudioManager.fPlaySound(AudioKey.sound52);
+    }
+
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        enter = true;
+        // Each enter schedules another call, so quickly leaving and re-entering queues more than
+        // one.
+        Invoke("Actived", 0.5f);
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        enter = false;
+        window_items.SetActive(enter);
+    }
+
+    public void OnEnable()
+    {
+
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+    }
+
+    public void OnDisable()
+    {
+        
+    }
+
+}
