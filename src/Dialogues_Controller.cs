@@ -164,7 +164,7 @@ public class Dialogues_Controller : MonoBehaviour
                     Game.packSelect = Game.packAmount - 1;
                 }
             }
-            SceneManager.LoadScene(Scenes.map);
+            SceneManager.fLoadScene(Scenes.map);
         }
     }
     void OnApplicationQuit()

@@ -95,7 +95,7 @@ public class LevelLoader : MonoBehaviour {
         foreach (XmlNode xml in rootNode)
         {
             cardsOnFieldListCount++;
-            CC.fCreateFromXml(xml);
+            CC.fCreateFromXml(xml, false);
         }
         bool unlock = false;
         int hIndex = -999;
