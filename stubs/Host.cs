@@ -390,7 +390,7 @@ namespace UnityEngine
                 foreach (object e in (IList)v) l.Add(fCopy(e, map));
                 return l;
             }
-            if (t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly && !(v is Delegate))
+            if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !(v is Delegate))
             {
                 object c = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 fFixFields(c, t, map);

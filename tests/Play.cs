@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep static state: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the player afresh, with the profile folder in a new temporary folder.
+/// </summary>
+public abstract class Play : ProfilerData, IDisposable
+{
+    protected readonly string temp = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
+
+    protected Play()
+    {
+        // ApplicationData is XDG_CONFIG_HOME here, and is used only when the folder exists.
+        Directory.CreateDirectory(Path.Combine(temp, "config"));
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(temp, "config"));
+        Host.fReset();
+        Startup.fRegister(Startup.fFindRoot(AppContext.BaseDirectory));
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(temp, true);
+    }
+
+    protected static string profileFile { get { return path + "/" + fileName; } }
+
+    /// <summary> Runs the start from the splash to the main menu </summary>
+    protected static void fStart()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Startup.splash);
+        Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.mainMenu)));
+    }
+}
