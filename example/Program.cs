@@ -10,6 +10,8 @@ public static class Program
 {
     public static int Main()
     {
+        // The application data folder exists on a player's machine; the profile file goes there.
+        Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create);
         Startup.fRegister(Startup.fFindRoot(Directory.GetCurrentDirectory()));
         UnityEngine.SceneManagement.SceneManager.LoadScene(Startup.splash);
         if (!Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.mainMenu)))

@@ -76,7 +76,7 @@ namespace UnityEngine
             this.name = name;
             prefab = Host.buildingPrefab;
             scene = prefab ? null : Host.fSceneOfNewObjects();
-            fAdd(typeof(RectTransform).IsAssignableFrom(types != null && types.Length > 0 ? types[0] : null) ? typeof(RectTransform) : typeof(Transform));
+            fAdd(types != null && Array.IndexOf(types, typeof(RectTransform)) >= 0 ? typeof(RectTransform) : typeof(Transform));
             Host.fRegister(this);
             if (types != null) foreach (Type t in types) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
