@@ -10,7 +10,13 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name;
+        string ownName;
+        /// <summary> A component's name is its object's, as in Unity </summary>
+        public string name
+        {
+            get { Component c = this as Component; return c != null && c.go != null ? c.go.name : ownName; }
+            set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else ownName = value; }
+        }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -100,7 +106,6 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(t, true);
             c.go = this;
-            c.name = name;
             components.Add(c);
             return c;
         }

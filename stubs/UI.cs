@@ -27,7 +27,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
@@ -48,7 +48,7 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment;
     }
-    public class Selectable : Behaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
@@ -57,6 +57,7 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public void OnPointerClick(EventSystems.PointerEventData data) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
     public class Slider : Selectable
     {
@@ -80,6 +81,7 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public void OnPointerClick(EventSystems.PointerEventData data) { if (interactable && isActiveAndEnabled) isOn = !isOn; }
         bool on;
         public bool isOn
         {
