@@ -48,7 +48,7 @@ public class Audio_MainMusick : MonoBehaviour
 
     private void Start()
     {
-        
+        fPlayNextClip();
     }
 
     private void Update()
@@ -61,6 +61,11 @@ public class Audio_MainMusick : MonoBehaviour
 
     private void fPlayNextClip()
     {
-
+        // Plays the clips in order from currentClip, back to the first after the last, each
+        // scheduling the next at its length.
+        source.clip = clips[currentClip];
+        currentClip = (currentClip + 1) % clips.Length;
+        Invoke("fPlayNextClip", source.clip.length);
+        source.Play();
     }
 }
