@@ -48,7 +48,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        static Camera mainCamera;
+        internal static Camera mainCamera;
         public float orthographicSize = 5f;
         public bool orthographic = true;
         public float aspect { get { return (float)Screen.width / Screen.height; } }

@@ -35,6 +35,7 @@ namespace UnityEngine
             objects.Clear(); scenes.Clear(); doomed.Clear(); loads.Clear(); touching.Clear(); errors.Clear();
             building = pending = null; active = ""; frame = 0; fixedTime = 0;
             Time.time = 0; Input.fClear(); Input.held.Clear(); SceneManager.sceneLoadedHandlers = null;
+            Camera.mainCamera = null;
         }
         public static void fSetPaths(string dataPath, string resourcesPath)
         {
