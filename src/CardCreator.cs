@@ -198,7 +198,7 @@ public class CardCreator : MonoBehaviour
 
     void fLoggedCreating(CardData CD)
     {
-        
+        Logger.fAddLog(Logs.create, CD);
     }
 
 }

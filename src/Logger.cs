@@ -25,7 +25,7 @@ public class Logger : MonoBehaviour
     private static List<Log> logList = new List<Log>();             // List we using as database holder to logs
 
     /// <summary>
-    /// No code shown here enforces this limit, and logList is never filled.
+    /// fAddLog drops the oldest record once the list holds this many.
     /// </summary>
     private static int maxLogs = 10000;                             // Maximum count of logs player can save
 
@@ -41,6 +41,8 @@ public class Logger : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
+        fPrepare();
+
         // Method checks debug console mesaages, called when message apapearing
         Application.logMessageReceived += HandleLog;
 	}
@@ -51,6 +53,9 @@ public class Logger : MonoBehaviour
     /// </summary>
     public static void fPrepare()
     {
+        // The start of the session names the log file
+        currentDate = DateTime.Now;
+
         // Mobile builds skip creating the folder.
         if (Status.isMobile)
         {
@@ -70,6 +75,12 @@ public class Logger : MonoBehaviour
     /// <param name="item">Log message or any data we want to handle</param>
     public static void fAddLog(string key, object item)
     {
+        if (logList.Count >= maxLogs)
+        {
+            logList.RemoveAt(0);
+        }
+
+        logList.Add(new Log(DateTime.Now.ToString("HH:mm:ss"), key, item));
     }
 
     /// <summary>
@@ -115,6 +126,19 @@ public class Logger : MonoBehaviour
     /// </summary>
     public static void fSaveLogToFile()
     {
+        // Only where fPrepare made the folder (not on mobile)
+        if (!Directory.Exists(path))
+        {
+            return;
+        }
+
+        List<string> lines = new List<string>();
+        for (int i = 0; i < logList.Count; i++)
+        {
+            lines.Add(logList[i].time + " " + logList[i].key + Logs.separator + logList[i].item);
+        }
+
+        File.WriteAllLines(path + "/Log_" + currentDate.ToString("yyyy-MM-dd_HH-mm-ss") + ".txt", lines);
     }
 
     /// <summary>
@@ -125,7 +149,7 @@ public class Logger : MonoBehaviour
     /// <param name="type">Type</param>
     private void HandleLog(string logString, string stackTrace, LogType type)
     {
-       
+        fAddLog(Logs.unityExeption, type + ": " + logString);
     }
 
     // Delete handeler when closing Unity app

@@ -69,6 +69,7 @@ public class Validator : MonoBehaviour {
 
     void fLogValidationResult(string result)
     {
+        Logger.fAddLog(Logs.validationResult, result);
     }
 
     /// <summary>
