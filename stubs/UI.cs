@@ -47,15 +47,17 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment;
     }
-    public class Selectable : Behaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
     }
-    public class Button : Selectable
+    public class Button : Selectable, EventSystems.IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// <summary> A click presses an active, interactable button </summary>
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
     }
     public class Slider : Selectable
     {
