@@ -56,9 +56,8 @@ public class Authors : MonoBehaviour
             next.enabled = false;
         }
 
-        // Measured from the current position, not the old target, so a press during a slide lands
-        // off the step grid.
-        finishPosition = pageText.transform.localPosition - step;
+        // Measured from the old target, so a press during a slide stays on the step grid.
+        finishPosition = finishPosition - step;
         back.enabled = true;
 
     }
@@ -82,7 +81,7 @@ public class Authors : MonoBehaviour
         }
 
 
-        finishPosition = pageText.transform.localPosition + step;
+        finishPosition = finishPosition + step;
         next.enabled = true;
     }
 

@@ -61,7 +61,11 @@ public class OptionsTests : MenuScene
         Assert.Null(GameObject.Find("OptionsPanel"));
         Transform pages = GameObject.Find("Pages").transform;
         Vector3 step = new Vector3(0f, 400f, 0f);
-        foreach (string s in new[] { "Next1", "Next2", "Next2", "Back1", "Back0", "Back0", "Next1" })
+        fClick("CreditsNext");
+        fClick("CreditsNext");
+        Host.fRun(0.5f);
+        Assert.Equal(-2 * step, pages.localPosition);
+        foreach (string s in new[] { "Next2", "Back1", "Back0", "Back0", "Next1" })
         {
             fClick("Credits" + s.Remove(4));
             Host.fRun(0.5f);
