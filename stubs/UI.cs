@@ -53,7 +53,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public Graphic targetGraphic;
     }
-    public class Button : Selectable
+    public class Button : Selectable, EventSystems.IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
