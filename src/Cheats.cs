@@ -69,7 +69,7 @@ public class Cheats : MonoBehaviour {
     }
 
     // Finishing a level works only in the level scene and only if it is not already finishing.
-    if (ButtonController.fButtonDown(Buttons.finishLevel) && !CardStorage.gate.finish && SceneManager.fActiveSceneIs(Scenes.level)) {
+    if (ButtonController.fButtonDown(Buttons.finishLevel) && SceneManager.fActiveSceneIs(Scenes.level) && !CardStorage.gate.finish) {
       fFinishLevel();
     }
     // The same key skips the minigame by filling its progress bar.
@@ -149,6 +149,11 @@ public class Cheats : MonoBehaviour {
   }
   //-------------------------------------------------------------
   void fGetAllTrophies () {
+    for (int i = 0; i < TrophiesController.trophies.Length; i++) {
+      TrophiesController.trophies[i].amount = TrophiesController.trophies[i].amountToGet;
+    }
+    ProfilerSaver.fSaveTrophies();
+    ProfilerSaver.fSaveFile();
   }
   //-------------------------------------------------------------
   void fAddLifes () {
