@@ -195,7 +195,7 @@ public abstract class MenuScene : Play
         return c;
     }
 
-    static GameObject fNew(string name, Transform parent, bool active = true)
+    protected static GameObject fNew(string name, Transform parent, bool active = true)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent);
@@ -203,7 +203,7 @@ public abstract class MenuScene : Play
         return go;
     }
 
-    static Button fButton(string name, Transform parent, UnityAction click)
+    protected static Button fButton(string name, Transform parent, UnityAction click)
     {
         GameObject go = fNew(name, parent);
         go.AddComponent<Image>();

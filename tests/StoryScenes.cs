@@ -252,7 +252,7 @@ public class StoryScenes : Play
 
     /// <summary> The start, a profile made and loaded as the profile window does, then the map's
     /// choice of a level (the levels before it open) and the scene; returns its main object </summary>
-    static GameObject fOpen(string scene, int level)
+    internal static GameObject fOpen(string scene, int level)
     {
         fStart();
         ProfilerCreator.fCreateProfile("Alice");
@@ -432,7 +432,7 @@ public class StoryScenes : Play
 
     /// <summary> Two pieces, their slots (named as they are) at their solved places, the four
     /// borders at the screen's edges, and the scene's windows </summary>
-    static void fMiniGame()
+    internal static void fMiniGame()
     {
         fAudio();
         fCamera();
