@@ -38,6 +38,8 @@ public class LoggingTests : Play
     {
         fStart();
         fTempData();
+        ProfilerCreator.fCreateProfile("Ann"); // a level runs with a profile loaded, not what earlier tests left
+        ProfilerLoader.fLoadAllData();
         Validator validator = null;
         Host.fRegisterScene(Scenes.level, () =>
         {
