@@ -261,13 +261,14 @@ namespace UnityEngine
             List<Collider2D> all = new List<Collider2D>();
             foreach (GameObject g in objects.ToArray())
                 if (g.live) foreach (Component c in g.components) if (c is Collider2D && ((Collider2D)c).enabled) all.Add((Collider2D)c);
+            Bounds[] box = all.Select(c => c.bounds).ToArray();   // one world box a collider a step
             HashSet<string> now = new HashSet<string>();
             List<KeyValuePair<Collider2D, Collider2D>> stay = new List<KeyValuePair<Collider2D, Collider2D>>(), enter = new List<KeyValuePair<Collider2D, Collider2D>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (!(a.isTrigger || b.isTrigger) || a.go == b.go || !a.bounds.fOverlaps2D(b.bounds)) continue;
+                    if (!(a.isTrigger || b.isTrigger) || a.go == b.go || !box[i].fOverlaps2D(box[j])) continue;
                     string key = fKey(a) + "|" + fKey(b);
                     now.Add(key);
                     (touching.Contains(key) ? stay : enter).Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
