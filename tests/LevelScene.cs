@@ -6,7 +6,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The level scene as the game holds it, built in code (the host's part), and the way into it: a
-/// profile the scripts create and load, Game set to a level, the scene loaded by name.
+/// profile the scripts create and load, Game set to a level, the scene loaded by name. Each
+/// script sits on a root object named after it ("Main Camera" and "Cards", the card parent,
+/// besides); windows start inactive and are reached through the scripts' fields.
 /// </summary>
 public static class LevelScene
 {
@@ -37,7 +39,10 @@ public static class LevelScene
         Game.levelOpen[Game.packSelect, Game.levelSelect] = true;
     }
 
-    /// <summary> Loads the level scene and runs until the cards are dealt, turned and their overlaps known </summary>
+    /// <summary>
+    /// Loads the level scene and runs until the cards are dealt, turned and their overlaps known;
+    /// false when the deal never ended (a hero's intro holds it)
+    /// </summary>
     public static bool fLoad()
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.level);
