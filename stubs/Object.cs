@@ -148,7 +148,7 @@ namespace UnityEngine
         public void SendMessage(string method) { SendMessage(method, null); }
         public void SendMessage(string method, object value)
         {
-            if (!Host.fSend(this, method, value)) throw new MissingMethodException(name, method);
+            if (!Host.fSend(this, method, value)) Debug.LogError("SendMessage " + method + " has no receiver!");
         }
         public void BroadcastMessage(string method) { BroadcastMessage(method, null); }
         public void BroadcastMessage(string method, object value)
