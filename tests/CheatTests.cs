@@ -114,4 +114,30 @@ public class CheatTests : MenuScene
         Assert.Equal(marker, Game.levelOpen[4, 0]);
         Assert.Empty(Host.errors);
     }
+
+    [Fact]
+    public void InTheLevelSixLightsTheMovesAndZeroFinishesItOnceThroughTheFinishFlow()
+    {
+        fCheats(true);
+        LevelScene.fRegister();
+        fStart();
+        LevelScene.fProfile(5); // N, S and C cards
+        Assert.True(LevelScene.fLoad());
+        var field = CardStorage.cardsOnFieldList;
+        field.First(c => c.unlocked && c.type == CardType.N).value = LevelCash.fGetModifyValue(LevelCash.currentValue, 1);
+        fKey("[6]");
+        Assert.Contains(field, c => c.onHover);
+        Assert.All(field, c => Assert.Equal(c.unlocked && LevelCash.fValueCorrect(c.value) && c.type == CardType.N, c.onHover));
+
+        int money = Game.money, cards = field.Count(c => c.type == CardType.N) + CardStorage.cardsInDeckList.Count;
+        fKey("[0]");
+        fKey("[0]"); // already finishing: not again
+        Assert.True(Host.fRunUntil(() => CardStorage.gate.FINISH.stars[2].activeSelf));
+        fReload();
+        Assert.Equal(3, Game.levelStars[1, 0]);
+        Assert.True(Game.levelOpen[1, 1]);
+        Assert.Equal(money + Money.gate.moneyWithBonus, Game.money);
+        Assert.Equal(5 * cards, Money.gate.money); // each N card once, and the deck turned into coins
+        Assert.Empty(Host.errors);
+    }
 }
