@@ -124,7 +124,7 @@ public static class MapScene
         systems.levelLockedWindow = fNew("LevelLocked", canvas, false);
         systems.levelLockedOnMapWindow = fNew("PackLocked", canvas, false);
         systems.levelLockedByStarsOnMapWindow = fNew("PackLockedByStars", canvas, false);
-        systems.store = fNew("Store", canvas, false);
+        systems.store = MenuScene.fStore();
         systems.beans = beans.Select(b => b.gameObject).ToArray();
         systems.moneyLabel = fNew<TextMeshProUGUI>("Money", canvas);
         systems.loading = Startup.fLoadingBar();

@@ -159,7 +159,8 @@ public abstract class MenuScene : Play
         return o;
     }
 
-    static GameObject fStore()
+    /// <summary> The store window, as the main menu, the map and a level hold it: a click on an item buys it </summary>
+    public static GameObject fStore()
     {
         GameObject w = fNew("StoreWindow", null, false);
         StoreController s = w.AddComponent<StoreController>();
@@ -171,8 +172,10 @@ public abstract class MenuScene : Play
         s.wildCards = fItem(-1, w.transform);
         s.textPriceWildCards = s.wildCards.table.AddComponent<TextMeshProUGUI>();
         s.moneyText = fNew("Money", w.transform).AddComponent<TextMeshProUGUI>();
+        foreach (ItemController i in s.items.Append(s.wildCards)) { int n = i.number; i.gameObject.AddComponent<Button>().onClick.AddListener(() => s.fBuy(n)); }
         s.windowConfirm = fNew("Confirm", w.transform, false);
         s.confirmText = s.windowConfirm.AddComponent<TextMeshProUGUI>();
+        fButton("BuyYes", s.windowConfirm.transform, s.fBuyItem);
         s.windowNeedOpen = fNew("NeedOpen", w.transform, false);
         s.needOpenWord = s.windowNeedOpen.AddComponent<TextMeshProUGUI>();
         s.windowNoMoney = fNew("NoMoney", w.transform, false);
