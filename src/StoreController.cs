@@ -184,13 +184,13 @@ public class StoreController : MonoBehaviour
         moneyText.text = Game.money.ToString();
         windowConfirm.SetActive(false);
 
-        // Items 0 and 1 turn on the matching hero helper at once.
+        // Items 0 and 2 give the knight's and the golem's charge at once.
         if (selectItem == 0)
         {
             Heroes.knightActive = 1;
         }
 
-        if (selectItem == 1)
+        if (selectItem == 2)
         {
             Heroes.golemActive = 1;
         }

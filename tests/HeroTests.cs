@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class HeroTests : Play
+public class HeroTests : MenuScene
 {
     static Heroes heroes { get { return Heroes.gate; } }
     static List<CardData> cards { get { return CardStorage.cardsOnFieldList; } }
@@ -101,5 +101,136 @@ public class HeroTests : Play
         Assert.All(fShown(), Assert.False);
         Assert.Equal(new[] { 20, 15, 25, 28, 30 }, Heroes.heroesCurrentTimeout);
         Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void ACooldownCountsDownAMoveAtATimeAndOnlyAnOpenHeroShows()
+    {
+        fEnter(1);
+        Game.heroOpen[4] = false;
+        heroes.fKnight();
+        Host.fRun(1.5f);
+        LevelScene.fTake(cards.First(c => c.unlocked));
+        LevelScene.fClick(LevelScene.fDeck());
+        Assert.Equal(19, Heroes.heroesCurrentTimeout[0]);
+        Assert.Equal(new[] { false, true, true, true, false }, fShown());
+        for (int i = 0; i < 18; i++) heroes.fHeroDecrement();
+        Assert.False(heroes.heroes[0].activeSelf);
+        heroes.fHeroDecrement();
+        Assert.Equal(new[] { true, true, true, true, false }, fShown());
+    }
+
+    /// <summary>
+    /// The knight's and golem's charges spent (as under an earlier profile), their upgrades bought
+    /// with the dragon's and mage's; each hero used; the goblin's upgrade bought before its use
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AnUpgradeBoughtInTheStoreGivesItsHeroItsExtraUse(bool bought)
+    {
+        fEnter(4);
+        Heroes.knightActive = Heroes.golemActive = 0;
+        Game.money = 1000;
+        if (bought) fBuy(2, 0, 3, 4);
+        for (int use = 1; use <= 2; use++)
+        {
+            heroes.fKnight();
+            heroes.fGolem();
+            Host.fRun(1.5f);
+            Assert.Equal(bought && use == 1, heroes.heroes[0].activeSelf);
+            Assert.Equal(bought && use == 1, heroes.heroes[2].activeSelf);
+        }
+        if (bought) fBuy(1);
+        int down = faceDown;
+        heroes.fGoblin();
+        Host.fRun(3f);
+        Assert.Equal(bought ? 0 : 1000, Game.money);
+        Assert.Equal(bought ? 5 : 2, down - faceDown);
+
+        heroes.fDragoon();
+        foreach (CardData c in cards.Where(c => c.unlocked && c.type == CardType.N).Take(2).ToArray())
+        {
+            c.value = LevelCash.currentValue;
+            LevelScene.fClick(c, 3f);
+        }
+        Assert.Equal(bought ? 2 : 1, CardStorage.cardsGoAwayList.Count);
+        int count = cards.Count;
+        heroes.fMage();
+        Host.fRun(2f);
+        Assert.Equal(bought ? 3 : 2, count - cards.Count);
+        Assert.All(fShown(), Assert.False);
+    }
+
+    /// <summary> Buys the items in the level's store window </summary>
+    internal static void fBuy(params int[] items)
+    {
+        LevelMenu.gate.fStore();
+        foreach (int i in items) { fClick("Item" + i); fClick("BuyYes"); }
+        fClick("StoreClose");
+    }
+
+    [Fact]
+    public void AHerosIntroPlaysOnceOnItsLevelThenDealsAndTheHeroIsSavedOpen()
+    {
+        LevelScene.fRegister(fExtras);
+        fStart();
+        LevelScene.fProfile(2);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.level);
+        Host.fRun(1f);
+        Heroes_Controller hc = Heroes_Controller.gate;
+        TextMeshProUGUI text = hc.data[0].pages[0].windowText;
+        Assert.False(hc.cards.activeSelf || LevelLoader.loaded);
+        Assert.True(hc.heroes[0].activeSelf);
+        Assert.Equal(("Well met, Tester! I am the knight.", "Page1"), (text.text, hc.anim.state));
+        fMouseClick();
+        Assert.Equal(("My sword turns the pile's card to one you can play.", "Page2"), (text.text, hc.anim.state));
+        Assert.False(hc.cards.activeSelf);
+        fMouseClick();
+        Assert.True(hc.cards.activeSelf);
+        Assert.True(Host.fRunUntil(() => LevelLoader.loaded));
+        Assert.Equal(18, cards.Count);
+
+        Game.heroOpen[0] = false;
+        ProfilerLoader.fLoadAllData();
+        Assert.True(Game.heroOpen[0]);
+        Assert.True(LevelScene.fLoad());
+        Assert.Equal(0, Heroes_Controller.gate.page);
+        Assert.Empty(Host.errors);
+    }
+
+    static void fMouseClick()
+    {
+        Host.fMouseButton(0, true);
+        Host.fFrame();
+        Host.fMouseButton(0, false);
+        Host.fRun(0.2f);
+    }
+
+    [Fact]
+    public void AHerosTooltipShowsAfterTheHoverTimeWithTheUpgradedTextOnceBought()
+    {
+        fEnter(1);
+        GameObject knight = heroes.heroes[0];
+        Hero_Controller h = knight.GetComponent<Hero_Controller>();
+        Host.fMessage(knight, "OnMouseEnter");
+        Host.fRun(0.3f);
+        Assert.False(h.windowAbout.activeSelf);
+        Host.fRun(0.3f);
+        Assert.True(h.windowAbout.activeSelf);
+        Assert.Equal("Knight: makes the pile's card fit an open card.", h.textAbout.text);
+        Host.fMessage(knight, "OnMouseExit");
+        Assert.False(h.windowAbout.activeSelf);
+
+        Host.fMessage(knight, "OnMouseEnter");
+        Host.fRun(0.2f);
+        Host.fMessage(knight, "OnMouseExit");
+        Host.fRun(0.5f);
+        Assert.False(h.windowAbout.activeSelf);
+
+        Game.boughtShopItem[0] = true;
+        Host.fMessage(knight, "OnMouseEnter");
+        Host.fRun(0.6f);
+        Assert.Equal("Knight: makes the pile's card fit an open card, twice before resting.", h.textAbout.text);
     }
 }
