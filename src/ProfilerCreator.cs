@@ -90,6 +90,8 @@ public class ProfilerCreator : ProfilerData
 
 		element.SetAttribute(shop_Money_AttributeName, Encrypter.fEncrypt("0"));
 		element.SetAttribute(shop_Active_Item_AttributeName, Encrypter.fEncrypt(Convert.ToString(true)));
+		element.SetAttribute(shop_Lifes_AttributeName, Encrypter.fEncrypt(Convert.ToString(Game.lifesMax)));
+		element.SetAttribute(shop_NewLife_AttributeName, Encrypter.fEncrypt(Convert.ToString(Game.newLifeDate.Ticks)));
 
 		// shopeObjectCount must not exceed the seven names in shop_Hero_AttributeName.
 		for (int i = 0; i < Const.shopeObjectCount; i++)

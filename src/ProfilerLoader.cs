@@ -34,6 +34,8 @@ public class ProfilerLoader : ProfilerData
         // one bad value aborts the rest of the load.
         Game.money = Convert.ToInt32(Decrypter.fDecrypt(shop.GetAttribute("돈")));
         Game.activeItem = Convert.ToBoolean(Decrypter.fDecrypt(shop.GetAttribute(shop_Active_Item_AttributeName)));
+        Game.lifes = Convert.ToInt32(Decrypter.fDecrypt(shop.GetAttribute(shop_Lifes_AttributeName)));
+        Game.newLifeDate = new DateTime(Convert.ToInt64(Decrypter.fDecrypt(shop.GetAttribute(shop_NewLife_AttributeName))));
         for (int i = 0; i < Const.shopeObjectCount; i++)
             Game.boughtShopItem[i] = Convert.ToBoolean(Decrypter.fDecrypt(shop.GetAttribute(ProfilerConstants.shop_Hero_AttributeName[i])));
     }

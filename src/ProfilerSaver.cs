@@ -42,6 +42,8 @@ public class ProfilerSaver : ProfilerData
         var shop = (XmlElement)ProfilerSystems.fGetNodeOfElement(shop_NodeName);
         shop.SetAttribute("돈", Encrypter.fEncrypt(Game.money + string.Empty));
         shop.SetAttribute(shop_Active_Item_AttributeName, Encrypter.fEncrypt(Game.activeItem + string.Empty));
+        shop.SetAttribute(shop_Lifes_AttributeName, Encrypter.fEncrypt(Game.lifes + string.Empty));
+        shop.SetAttribute(shop_NewLife_AttributeName, Encrypter.fEncrypt(Game.newLifeDate.Ticks + string.Empty));
         for (int i = 0; i < Const.shopeObjectCount; i++)
             shop.SetAttribute(ProfilerConstants.shop_Hero_AttributeName[i], Encrypter.fEncrypt(Convert.ToString(Game.boughtShopItem[i]) + string.Empty));
     } 
