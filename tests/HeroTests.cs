@@ -51,12 +51,12 @@ public class HeroTests : MenuScene
     }
 
     /// <summary> Starts, opens the level with all heroes open and cooled down, and deals </summary>
-    internal static void fEnter(int level, bool open = true)
+    internal static void fEnter(int level)
     {
         LevelScene.fRegister(fExtras);
         fStart();
         LevelScene.fProfile(level);
-        for (int i = 0; i < 5; i++) { Game.heroOpen[i] = open; Heroes.heroesCurrentTimeout[i] = 0; }
+        for (int i = 0; i < 5; i++) { Game.heroOpen[i] = true; Heroes.heroesCurrentTimeout[i] = 0; }
         Assert.True(LevelScene.fLoad());
     }
 

@@ -106,7 +106,7 @@ public class StoreTests : MenuScene
         HeroTests.fEnter(2);
         Game.money = 350;
         HeroTests.fBuy(5);
-        CardData[] playable = CardStorage.cardsOnFieldList.Where(c => c.unlocked && LevelCash.fValueCorrect(c.value) && c.type == CardType.N).ToArray();
+        CardData[] playable = CardStorage.cardsOnFieldList.Where(c => c.unlocked && LevelCash.fValueCorrect(c.value)).ToArray();
         Assert.All(CardStorage.cardsOnFieldList, c => Assert.Equal(playable.Contains(c), c.onHover));
         fToggle();
         Assert.False(Game.activeItem);
