@@ -31,11 +31,6 @@ public class CheatTests : MenuScene
         Host.fFrame();
         Host.fFrame(); // a scene the key loads
     }
-    static void fReload()
-    {
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
-    }
     static int fStars(int pack) { return Enumerable.Range(0, 4).Sum(l => Game.levelStars[pack, l]); }
 
     [Fact]

@@ -57,8 +57,7 @@ public class LevelTests : Play
         Game.money = -1;
         Game.levelStars[0, 0] = -1;
         Game.levelOpen[0, 1] = false;
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
+        fReload();
         Assert.Equal(Money.gate.moneyWithBonus, Game.money);
         Assert.Equal(stars, Game.levelStars[0, 0]);
         Assert.True(Game.levelOpen[0, 1]);

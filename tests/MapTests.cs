@@ -57,8 +57,7 @@ public class MapTests : Play
         Host.fRun(1f);
         Assert.False(fresh.animator.enabled);
         Assert.Equal("packOpen", fresh.currentImage.sprite.name);
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
+        fReload();
         Assert.True(Game.levelPlayOpen[1]);
 
         closed.currentButton.onClick.Invoke();
@@ -188,8 +187,7 @@ public class MapTests : Play
         Assert.NotSame(shop, MapScene.openWorld);
         Assert.Equal("9", MapScene.packs[8].packNumber.text);
         Assert.Equal("", MapScene.packs[16].packNumber.text);
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
+        fReload();
         Assert.Equal(500, Game.money);
         Assert.True(Game.levelOpen[15, 3]);
         Assert.Empty(Host.errors);

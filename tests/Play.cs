@@ -29,6 +29,13 @@ public abstract class Play : ProfilerData, IDisposable
 
     protected static string profileFile { get { return path + "/" + fileName; } }
 
+    /// <summary> Reads the profile back from its file, as a fresh start does </summary>
+    protected static void fReload()
+    {
+        ProfilerPreload.fFirstLoad();
+        ProfilerLoader.fLoadAllData();
+    }
+
     /// <summary> Runs the start from the splash to the main menu </summary>
     protected static void fStart()
     {

@@ -268,12 +268,6 @@ public class StoryScenes : Play
         return GameObject.Find(scene);
     }
 
-    /// <summary> Reads the profile back from its file </summary>
-    static void fReload()
-    {
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
-    }
 
     static void fDrag(PuzzlePart part, Vector3 to)
     {

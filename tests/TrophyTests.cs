@@ -22,11 +22,6 @@ public class TrophyTests : MenuScene
         TrophiesController.fCheckStaticTrophies();
         return Enumerable.Range(0, TrophiesController.trophies.Length).Where(TrophiesController.fTrophieDone).ToArray();
     }
-    static void fReload()
-    {
-        ProfilerPreload.fFirstLoad();
-        ProfilerLoader.fLoadAllData();
-    }
     /// <summary> Gives world w (its 32 levels) n stars </summary>
     static void fWorldStars(int w, int n)
     {
