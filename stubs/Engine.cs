@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1f;
     }
 
     public static class Input
@@ -22,9 +21,7 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         internal static void fClear() { down.Clear(); up.Clear(); wheel = 0; }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool anyKey { get { return held.Count > 0 || down.Count > 0; } }
         public static bool GetKeyDown(string key) { return down.Contains(key); }
-        public static bool GetKey(string key) { return held.Contains(key); }
         public static bool GetMouseButtonDown(int b) { return down.Contains("mouse" + b); }
         public static bool GetMouseButtonUp(int b) { return up.Contains("mouse" + b); }
         public static bool GetMouseButton(int b) { return held.Contains("mouse" + b); }
@@ -38,7 +35,7 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
     public static class Cursor
     {
         public static bool visible = true;
@@ -50,8 +47,6 @@ namespace UnityEngine
     {
         internal static Camera mainCamera;
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main
         {
             get
@@ -68,11 +63,6 @@ namespace UnityEngine
             float unit = 2f * orthographicSize / Screen.height;
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, p.z + c.z);
-        }
-        public Ray ScreenPointToRay(Vector3 p)
-        {
-            Vector3 w = ScreenToWorldPoint(p);
-            return new Ray(new Vector3(w.x, w.y, transform.position.z), Vector3.forward);
         }
     }
 
@@ -224,14 +214,12 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName;
         public Material material, sharedMaterial;
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public class MeshRenderer : Renderer { }
 
@@ -241,7 +229,6 @@ namespace UnityEngine
     {
         public string text;
         public Color color = Color.white;
-        public float characterSize = 1f;
         public int fontSize;
         public TextAnchor anchor;
         public Font font;
@@ -254,7 +241,6 @@ namespace UnityEngine
         /// <summary> The world box of the local box, turned and scaled with its transform </summary>
         public Bounds bounds { get { return Collider2D.fBox(transform, center - size * 0.5f, center + size * 0.5f); } }
     }
-    public class BoxCollider : Collider { }
 
     public class Collider2D : Behaviour
     {
@@ -272,7 +258,7 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Bounds fLocal()
         {
             Vector3 o = offset, h = new Vector3(size.x / 2f, size.y / 2f, 0f);
@@ -290,17 +276,14 @@ namespace UnityEngine
             return b;
         }
     }
-    public class Rigidbody2D : Component { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, playOnAwake;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public class Animator : Behaviour
@@ -310,8 +293,6 @@ namespace UnityEngine
         public string state;
         public float speed = 1f;
         public void Play(string name) { state = name; }
-        public void SetTrigger(string name) { state = name; }
-        public void SetBool(string name, bool value) { }
     }
 
     public static class GUI
@@ -326,7 +307,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public Type type; public RequireComponent(Type t) { type = t; } }

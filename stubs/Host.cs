@@ -95,7 +95,6 @@ namespace UnityEngine
 
         // ---- keys, mouse and messages the host sends ----
         public static void fPressKey(string key) { Input.down.Add(key); }
-        public static void fHoldKey(string key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
         public static void fMouse(Vector3 position) { Input.mousePosition = position; }
         public static void fMouseButton(int button, bool down)
         {
@@ -413,7 +412,6 @@ namespace UnityEngine
         internal bool done;
 
         internal Coroutine(IEnumerator routine, MonoBehaviour owner) { stack.Push(routine); this.owner = owner; }
-        internal bool fRuns(IEnumerator r) { return stack.Contains(r); }
 
         bool fReady()
         {

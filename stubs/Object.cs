@@ -157,7 +157,6 @@ namespace UnityEngine
             Host.fSend(this, method, value);
             foreach (Transform t in transform.children.ToArray()) t.gameObject.BroadcastMessage(method, value);
         }
-        public bool CompareTag(string t) { return tag == t; }
     }
 
     public class Component : Object
@@ -165,7 +164,6 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -176,7 +174,6 @@ namespace UnityEngine
         public void SendMessage(string method, object value) { go.SendMessage(method, value); }
         public void BroadcastMessage(string method) { go.BroadcastMessage(method); }
         public void BroadcastMessage(string method, object value) { go.BroadcastMessage(method, value); }
-        public bool CompareTag(string t) { return go.CompareTag(t); }
     }
 
     public class Behaviour : Component
@@ -201,9 +198,6 @@ namespace UnityEngine
         internal List<Host.Timer> timers = new List<Host.Timer>();
         internal List<Coroutine> routines = new List<Coroutine>();
 
-        public bool useGUILayout;
-        public static void print(object message) { Debug.Log(message); }
-
         public void Invoke(string method, float time) { InvokeRepeating(method, time, -1f); }
         public void InvokeRepeating(string method, float time, float repeatRate)
         {
@@ -211,7 +205,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { timers.Clear(); }
         public void CancelInvoke(string method) { timers.RemoveAll(t => t.method == method); }
-        public bool IsInvoking(string method) { return timers.Exists(t => t.method == method); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -220,9 +213,6 @@ namespace UnityEngine
             c.fStep();
             return c;
         }
-        public Coroutine StartCoroutine(string method) { return StartCoroutine((IEnumerator)Host.fCall(this, method, null)); }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines) if (c.fRuns(routine)) c.done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in routines) c.done = true; }
     }
 
@@ -258,23 +248,16 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
         public Transform root { get { return up_ == null ? this : up_.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return up_ == null ? 0 : up_.children.IndexOf(this); }
-        public void SetSiblingIndex(int i)
+        void fSibling(int i)
         {
             if (up_ == null) return;
             up_.children.Remove(this);
-            up_.children.Insert(Mathf.Clamp(i, 0, up_.children.Count), this);
+            up_.children.Insert(i < 0 ? up_.children.Count : 0, this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public Transform Find(string n)
-        {
-            foreach (Transform t in children) if (t.name == n || t.go.name == n) return t;
-            return null;
-        }
+        public void SetAsLastSibling() { fSibling(-1); }
+        public void SetAsFirstSibling() { fSibling(0); }
 
         public Vector3 lossyScale { get { return up_ == null ? localScale : Vector3.Scale(up_.lossyScale, localScale); } }
         public Vector3 position
@@ -289,9 +272,7 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -299,15 +280,13 @@ namespace UnityEngine
             Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
-        public void Translate(Vector3 v) { position += rotation * v; }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void LookAt(Transform target) { }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta, pivot = new Vector2(0.5f, 0.5f), anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta, pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }

@@ -30,7 +30,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material material;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
@@ -39,7 +38,6 @@ namespace UnityEngine.UI
         public Sprite sprite;
         float fill = 1f;
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
-        public bool preserveAspect;
     }
     public class Text : Graphic
     {
@@ -51,7 +49,6 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
     }
     public class Button : Selectable, EventSystems.IPointerClickHandler
     {
@@ -120,14 +117,11 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public enum PointerButton { Left, Right, Middle }
-    public class BaseEventData { }
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public enum InputButton { Left, Right, Middle }
         public Vector2 position, delta;
         public InputButton button;
-        public GameObject pointerEnter, pointerPress;
     }
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
