@@ -37,13 +37,7 @@ public static class MapScene
 
     static void fBuild()
     {
-        GameObject audio = Host.fPrefab(() =>
-        {
-            AudioManager m = new GameObject("Audio").AddComponent<AudioManager>();
-            m.soundsUse = ((AudioKey[])Enum.GetValues(typeof(AudioKey))).Select(k => new AudioSound { key = k, source = m.gameObject.AddComponent<AudioSource>() }).ToArray();
-            return m.gameObject;
-        });
-        fNew<AudioCreator>("AudioCreator", null).audioPrefab = audio;
+        Play.fAudio();
 
         Transform canvas = fNew("Canvas", null).transform;
         MapData data = fNew<MapData>("MapData", canvas);

@@ -54,13 +54,7 @@ public abstract class MenuScene : Play
 
     static void fBuild()
     {
-        new GameObject("AudioCreator").AddComponent<AudioCreator>().audioPrefab = Host.fPrefab(() =>
-        {
-            GameObject a = new GameObject("Audio");
-            a.AddComponent<AudioManager>().soundsUse = ((AudioKey[])Enum.GetValues(typeof(AudioKey)))
-                .Select(k => new AudioSound { key = k, source = a.AddComponent<AudioSource>() }).ToArray();
-            return a;
-        });
+        fAudio();
         MainMenu m = fNew("Menu", null).AddComponent<MainMenu>();
         Transform t = m.transform;
         m.loading = Startup.fLoadingBar();

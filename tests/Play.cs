@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,19 @@ public abstract class Play : ProfilerData, IDisposable
     {
         ProfilerPreload.fFirstLoad();
         ProfilerLoader.fLoadAllData();
+    }
+
+    /// <summary> Every scene's AudioCreator, with its prefab of one source a sound </summary>
+    internal static void fAudio()
+    {
+        GameObject prefab = Host.fPrefab(() =>
+        {
+            AudioManager m = new GameObject("Audio").AddComponent<AudioManager>();
+            m.soundsUse = ((AudioKey[])Enum.GetValues(typeof(AudioKey)))
+                .Select(k => new AudioSound { key = k, source = m.gameObject.AddComponent<AudioSource>() }).ToArray();
+            return m.gameObject;
+        });
+        new GameObject("AudioCreator").AddComponent<AudioCreator>().audioPrefab = prefab;
     }
 
     /// <summary> Runs the start from the splash to the main menu </summary>

@@ -313,19 +313,6 @@ public class StoryScenes : Play
         return ls;
     }
 
-    /// <summary> Every scene's AudioCreator, with its prefab of one source a sound </summary>
-    static void fAudio()
-    {
-        GameObject prefab = Host.fPrefab(() =>
-        {
-            AudioManager m = new GameObject("Audio").AddComponent<AudioManager>();
-            m.soundsUse = ((AudioKey[])Enum.GetValues(typeof(AudioKey)))
-                .Select(k => new AudioSound { key = k, source = m.gameObject.AddComponent<AudioSource>() }).ToArray();
-            return m.gameObject;
-        });
-        new GameObject("AudioCreator").AddComponent<AudioCreator>().audioPrefab = prefab;
-    }
-
     static void fCamera()
     {
         GameObject c = new GameObject("Camera") { tag = "MainCamera" };
