@@ -75,8 +75,9 @@ public class AudioManager : MonoBehaviour
 
     public void fPlaySoundReplay(AudioKey key)
     {
-        // Also cancels a pending fNormolizeSound.
+        // A pending fNormolizeSound is cancelled, and the music comes back at once.
         CancelInvoke();
+        if (oldMusicVolume != 0) fNormolizeSound();
         try
         {
             selected.source.Stop();
@@ -102,7 +103,7 @@ public class AudioManager : MonoBehaviour
     {
         try
         {
-            selected.source.volume = Options.soundVolume;
+            selected.source.volume = selected.volume * Options.soundVolume;
         }
         catch
         {
@@ -113,7 +114,7 @@ public class AudioManager : MonoBehaviour
     {
         try
         {
-            selected.source.volume = Options.soundVolume;
+            selected.source.volume = selected.volume * Options.soundVolume;
             selected.source.Play();
         }
         catch
@@ -124,6 +125,7 @@ public class AudioManager : MonoBehaviour
     public void fStop()
     {
         CancelInvoke();
+        if (oldMusicVolume != 0) fNormolizeSound();
         try
         {
             selected.source.Stop();

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Unity = UnityEngine.SceneManagement.SceneManager;
@@ -16,14 +15,14 @@ public class SoundTests : Play
         return new AudioSound { key = key, source = source };
     }
 
-    /// <summary> The audio prefab: two click sounds (the first one plays), a ducking key and sound1 </summary>
+    /// <summary> The audio prefab: two click sounds (the first one plays), a ducking key and sound1, at half volume </summary>
     internal static GameObject fAudioPrefab()
     {
         return Host.fPrefab(() =>
         {
             GameObject go = new GameObject("Audio");
             go.AddComponent<AudioManager>().soundsUse = new[] { fSound(go, AudioKey.click, 0.8f), fSound(go, AudioKey.click, 1f),
-                fSound(go, AudioKey.sound39, 1f), fSound(go, AudioKey.sound1, 1f) };
+                fSound(go, AudioKey.sound39, 0.5f), fSound(go, AudioKey.sound1, 0.5f) };
             return go;
         });
     }
@@ -39,8 +38,6 @@ public class SoundTests : Play
     [Fact]
     public void TheOneAudioObjectPlaysSoundsByKeyAndDucksTheMusic()
     {
-        // a ducking cut short in an earlier test would leave it armed
-        typeof(AudioManager).GetField("oldMusicVolume", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         GameObject prefab = fAudioPrefab();
         Audio_LevelMusick music = null;
         Host.fRegisterScene(Scenes.map, () =>
@@ -71,8 +68,17 @@ public class SoundTests : Play
         Assert.Equal(0.24f, music.source.volume, 4);
         Host.fRun(1.6f);
         Assert.Equal(0.8f, music.source.volume, 4);
+        AudioManager.fPlaySound(AudioKey.sound39);
+        Host.fRun(1f);
+        SceneManager.fLoadScene(Scenes.map); // a scene change within the ducking brings the music back
+        Host.fRun(0.05f);
+        Assert.Equal(0.8f, music.source.volume, 4);
+        AudioManager.fPlaySound(AudioKey.sound39); // and a later sound ducks it again
+        Host.fFrame();
+        Assert.Equal(0.24f, music.source.volume, 4);
 
-        audio.fPlaySoundReplay(AudioKey.sound1);
+        audio.fPlaySoundReplay(AudioKey.sound1); // a replayed sound ends the ducking too
+        Assert.Equal(0.8f, Options.musicVolume, 4);
         audio.fPlaySoundReplay(AudioKey.sound39);
         Assert.False(s[3].isPlaying);
         audio.fStop();
@@ -80,6 +86,9 @@ public class SoundTests : Play
         Options.soundVolume = 0.3f;
         audio.fReplay();
         Assert.True(s[2].isPlaying);
+        Assert.Equal(0.15f, s[2].volume, 4);
+        Options.soundVolume = 0.6f;
+        audio.fRefresh(); // the sound slider
         Assert.Equal(0.3f, s[2].volume, 4);
         Assert.Empty(Host.errors);
     }
