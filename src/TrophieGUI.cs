@@ -27,13 +27,11 @@ public class TrophieGUI : MonoBehaviour
     /// <summary>
     /// Shows only the first earned trophy not yet shown. fNextTrophie calls back here after its
     /// window closes, so earned trophies appear one at a time. When none remain, both panels are
-    /// hidden and FINISH runs.
+    /// hidden and FINISH runs; with trophies off none is shown and FINISH runs at once.
     /// </summary>
     public void fCheck()
     {
-        if (!Status.useTrophies)
-            return;
-        for (int i = 0; i < TrophiesController.trophies.Length; i++)
+        for (int i = 0; Status.useTrophies && i < TrophiesController.trophies.Length; i++)
         {
             if (TrophiesController.fTrophieDone(i))
             {

@@ -34,6 +34,7 @@ public class LevelTests : Play
     public void AShippedLevelIsPlayedByClicksFromTheDealToTheFinishWindowAndItsResultIsSaved()
     {
         fEnter(1);
+        Status.useTrophies = false; // as on a platform without trophies: the level still finishes
         // level 1 with help on: the tutorial page opens and the playable cards are lit
         Assert.NotNull(GameObject.Find("TutorialPage1"));
         Assert.All(field, c => Assert.Equal(c.unlocked && LevelCash.fValueCorrect(c.value), c.onHover));
