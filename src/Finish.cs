@@ -71,6 +71,8 @@ public class Finish : MonoBehaviour
 
         fUpdateFields();
 
+        // The trophy counts (hero uses, the combo) are written with the level's results.
+        ProfilerSaver.fSaveTrophies();
         ProfilerSaver.fSaveFile();
         StartCoroutine(fShowStars());
 

@@ -76,9 +76,12 @@ public class TrophyTests : MenuScene
     [Fact]
     public void TheRulesEarnTrophiesFromTheProfileAndFromEvents()
     {
-        fStart();
-        ProfilerCreator.fCreateProfile("Ann");
-        ProfilerLoader.fLoadAllData();
+        HeroTests.fEnter(1); // a level under a new profile: the mage used, the level ended
+        Heroes.gate.fMage();
+        Validator.gate.EndGame();
+        Assert.True(Host.fRunUntil(() => Validator.gate.FINISH.finishWindow.activeSelf));
+        fReload();
+        Assert.Equal(1, TrophiesController.trophies[11].amount);
         Assert.Empty(fEarned());
 
         // one short of each
@@ -101,7 +104,7 @@ public class TrophyTests : MenuScene
             TrophiesController.fAddDragon, TrophiesController.fAddMage };
         for (int i = 0; i < 9; i++) foreach (Action a in heroes) a();
         TrophiesController.fAddCombo(14);
-        Assert.Equal(8, fEarned().Length);
+        Assert.Equal(new[] { 0, 1, 3, 4, 5, 6, 11, 13, 14 }, fEarned()); // the mage's tenth use was the level's
         foreach (Action a in heroes) a();
         TrophiesController.fAddCombo(15);
         Assert.Equal(Enumerable.Range(0, 15).Where(i => i != 12), fEarned());
