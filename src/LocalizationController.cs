@@ -17,8 +17,7 @@ public class LocalizationController : MonoBehaviour
     {
         for (int i = 0; i < LM.Length; i++)
         {
-            // Entries with only a TextMeshPro target and no Text are skipped here.
-            if (LM[i].localizableText != null)
+            if (LM[i].localizableText != null || LM[i].localizableMeshText != null)
             {
                 LM[i].fLocalizeText();
             }

@@ -13,7 +13,7 @@ public class LocalisedUiTests : Play
     {
         fStart();
         Text text = null, missing = null;
-        TextMeshProUGUI mesh = null;
+        TextMeshProUGUI mesh = null, meshOnly = null;
         LocalizationTextUpdater en = null, de = null;
         Image logo = null;
         Sprite enLogo = new Sprite(), deLogo = new Sprite();
@@ -22,9 +22,11 @@ public class LocalisedUiTests : Play
             text = new GameObject("Text").AddComponent<Text>();
             missing = new GameObject("Missing").AddComponent<Text>();
             mesh = new GameObject("Mesh").AddComponent<TextMeshProUGUI>();
+            meshOnly = new GameObject("MeshOnly").AddComponent<TextMeshProUGUI>();
             new GameObject("Texts").AddComponent<LocalizationController>().LM = new[] {
                 new LocalizationModule { key = "windowname_txt_premium", localizableText = text, localizableMeshText = mesh, toLower = true },
-                new LocalizationModule { key = "no_such_key", localizableText = missing } };
+                new LocalizationModule { key = "no_such_key", localizableText = missing },
+                new LocalizationModule { key = "title_txt_hello_default_name", localizableMeshText = meshOnly } };
             en = new GameObject("En", typeof(RectTransform)).AddComponent<LocalizationTextUpdater>();
             de = new GameObject("De", typeof(RectTransform)).AddComponent<LocalizationTextUpdater>();
             foreach (LocalizationTextUpdater u in new[] { en, de })
@@ -48,6 +50,7 @@ public class LocalisedUiTests : Play
         Assert.Equal("FULL VERSION", text.text);
         Assert.Equal("FULL VERSION", mesh.text);
         Assert.Equal("IExeption", missing.text);
+        Assert.Equal("Player", meshOnly.text);
         Assert.Equal(new Vector3(1, 2, 3), en.transform.localPosition);
         Assert.Equal(new Vector2(50, 20), ((RectTransform)en.transform).sizeDelta);
         Assert.Equal(20f, mesh.fontSize);
