@@ -128,7 +128,8 @@ public class Dialogues_Controller : MonoBehaviour
     {
         AudioManager.fPlaySound(AudioKey.sound1);
         // Jumping to the last page still displays it, and the next call to fNextPage finishes the
-        // scene.
+        // scene; a page timer already pending is cancelled so that it does not finish it too.
+        CancelInvoke();
         page = data[index].pages.Length - 1;
         fNextPage();
     }

@@ -154,8 +154,8 @@ public class MiniGameController : MonoBehaviour
             else
             {
                 // Goes to level 0 of the current pack, or of the next pack when the next world can
-                // open, and saves again before returning to the map.
-                if (Game.packSelect <= Game.packAmount - 1)
+                // open (the last pack stays as it is), and saves again before returning to the map.
+                if (Game.packSelect + 1 <= Game.packAmount - 1)
                 {
                     if (GameSystems.fCanOpenNextWorld())
                     {

@@ -119,8 +119,8 @@ public class PuzzlesController : MonoBehaviour
         else
         {
             // Mirrors the skip path in MiniGameController.fSkip: next pack if its world can open,
-            // always level 0.
-            if (Game.packSelect <= Game.packAmount - 1)
+            // level 0, unless this is the last pack.
+            if (Game.packSelect + 1 <= Game.packAmount - 1)
             {
                 if (GameSystems.fCanOpenNextWorld())
                 {

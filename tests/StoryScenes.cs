@@ -57,8 +57,12 @@ public class StoryScenes : Play
         int index = System.Array.IndexOf(Game.dialoguesPack, level);
         Assert.Equal(bean >= 0, d.data[index].bean != null && d.data[index].bean.activeSelf);
 
+        Host.fPressKey("space"); // the second page, whose timer turns it in 2 s
+        Host.fRun(0.5f);
         d.fSkip();
         Assert.Equal(Localizator.fGetText("dialogue_" + (index + 1).ToString("00") + "_page_3"), d.data[index].pages[2].windowText.text);
+        Host.fRun(1.6f);
+        Assert.True(SceneManager.fActiveSceneIs(Scenes.dialogue)); // the last page stays for its own timer
         Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.map)));
         Assert.Equal(pack, Game.packSelect);
         Assert.Equal(inPack, Game.levelSelect);
@@ -194,12 +198,7 @@ public class StoryScenes : Play
         Assert.InRange(a.position.x, -7.6f, -7.39f); // the left border pushed it back in
         Assert.False(a.done);
 
-        foreach (PuzzlePart x in p.puzzles)
-        {
-            fDrag(x, (Vector3)x.basePosition + new Vector3(0.3f, 0.2f, 0));
-            Host.fRun(0.1f);
-            Assert.True(x.done && x.position == (Vector3)x.basePosition);
-        }
+        fSolve(p);
         Assert.True(p.fanfar.activeSelf);
         Assert.Equal("Veiw", p.anim.state);
         Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.map)));
@@ -211,7 +210,33 @@ public class StoryScenes : Play
         Assert.True(Game.minigames[0] && Game.levelOpen[4, 0]);
         Assert.Equal(-1, Game.levelStars[3, 3]);
         Assert.Equal(4, Game.packSelect);
+
+        fLastJigsaw();
+        fSolve(PuzzlesController.gate);
+        Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.map)));
+        Assert.Equal(39, Game.packSelect); // there is no pack after it
         Assert.Empty(Host.errors);
+    }
+
+    static void fSolve(PuzzlesController p)
+    {
+        foreach (PuzzlePart x in p.puzzles)
+        {
+            fDrag(x, (Vector3)x.basePosition + new Vector3(0.3f, 0.2f, 0));
+            Host.fRun(0.1f);
+            Assert.True(x.done && x.position == (Vector3)x.basePosition);
+        }
+    }
+
+    /// <summary> Jigsaw 160 once more, its dialogue seen, with the last world's stars, scattered </summary>
+    static void fLastJigsaw()
+    {
+        Game.packSelect = 39;
+        Game.levelSelect = 3;
+        Game.dialogues[10] = true;
+        for (int i = 128; i < 160; i++) Game.levelStars[i / 4, i % 4] = 1;
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.minigame);
+        Host.fRun(4f);
     }
 
     [Fact]
@@ -245,6 +270,13 @@ public class StoryScenes : Play
         fReload();
         Assert.True(Game.minigames[1]);
         Assert.Equal(-1, Game.levelStars[7, 3]);
+
+        fLastJigsaw();
+        Host.fRun(56f, 0.1f);
+        MiniGameController.gate.fSkip();
+        Host.fFrame();
+        Assert.True(SceneManager.fActiveSceneIs(Scenes.map));
+        Assert.Equal(39, Game.packSelect); // there is no pack after it
         Assert.Empty(Host.errors);
     }
 
