@@ -302,6 +302,7 @@ public class Heroes : MonoBehaviour
         if(isActiveDragon)
         {
             heroes[3].SetActive(false);
+            fStartHeroTimeout(3);
             isActiveDragon = false;
         }
     }

@@ -68,6 +68,8 @@ public class HeroTests : MenuScene
         fEnter(4);
         Assert.All(fShown(), Assert.True);
 
+        foreach (CardData c in cards.Where(c => c.unlocked)) c.value = 7;
+        LevelCash.currentValue = pile.Last().value = 1; // no open card fits
         heroes.fKnight();
         Host.fRun(1.5f);
         Assert.Equal(pile.Last().value, LevelCash.currentValue);
@@ -108,16 +110,20 @@ public class HeroTests : MenuScene
     {
         fEnter(1);
         Game.heroOpen[4] = false;
+        Game.boughtShopItem[3] = true;
         heroes.fKnight();
         Host.fRun(1.5f);
         LevelScene.fTake(cards.First(c => c.unlocked));
-        LevelScene.fClick(LevelScene.fDeck());
+        heroes.fDragoon();
+        LevelScene.fClick(cards.First(c => c.unlocked), 3f); // the first of the upgraded dragon's two burns
+        LevelScene.fClick(LevelScene.fDeck()); // a draw ends its turn: it rests too
         Assert.Equal(19, Heroes.heroesCurrentTimeout[0]);
-        Assert.Equal(new[] { false, true, true, true, false }, fShown());
+        Assert.Equal(28, Heroes.heroesCurrentTimeout[3]);
+        Assert.Equal(new[] { false, true, true, false, false }, fShown());
         for (int i = 0; i < 18; i++) heroes.fHeroDecrement();
         Assert.False(heroes.heroes[0].activeSelf);
         heroes.fHeroDecrement();
-        Assert.Equal(new[] { true, true, true, true, false }, fShown());
+        Assert.Equal(new[] { true, true, true, false, false }, fShown());
     }
 
     /// <summary>
