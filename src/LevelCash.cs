@@ -13,8 +13,8 @@ public class LevelCash
     public static bool fValueCorrect(int value)
     {
         // A card matches when its value is one above or one below currentValue, with 1 and 13
-        // wrapping around to each other.
-        if (value == fGetModifyValue(currentValue, -1) || value == fGetModifyValue(currentValue, 1))
+        // wrapping around to each other; on a joker every card matches.
+        if (currentValue == Const.jokerValue || value == fGetModifyValue(currentValue, -1) || value == fGetModifyValue(currentValue, 1))
             return true;
         return false;
     }

@@ -76,9 +76,7 @@ public static class LevelScene
     {
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
 
-        AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
-        audio.soundsUse = ((AudioKey[])Enum.GetValues(typeof(AudioKey)))
-            .Select(k => new AudioSound { key = k, source = audio.gameObject.AddComponent<AudioSource>() }).ToArray();
+        Play.fAudio();
 
         GameObject cards = new GameObject("Cards");
         CardCreator creator = new GameObject("CardCreator").AddComponent<CardCreator>();

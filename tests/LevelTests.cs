@@ -43,7 +43,7 @@ public class LevelTests : Play
             CardData move = field.FirstOrDefault(c => c.unlocked && LevelCash.fValueCorrect(c.value));
             if (move != null) LevelScene.fClick(move);
             else if (CardStorage.cardsInDeckList.Count > 0) LevelScene.fClick(LevelScene.fDeck());
-            else if (Validator.gate.buttonEnd.activeSelf) Validator.gate.buttonEnd.GetComponent<Button>().onClick.Invoke();
+            else if (Validator.gate.buttonEnd.activeSelf) fEnd();
             else Host.fRun(0.5f);
         }
         Assert.True(finish.finishWindow.activeSelf);
@@ -121,7 +121,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void TheDeckDrawsItsTopCardFaceUpOntoThePile()
+    public void TheDeckDrawsItsTopCardFaceUpOntoThePileAndTheEndButtonShowsOnceItIsEmptyWithNoMoveLeft()
     {
         fEnter(1);
         int deck = CardStorage.cardsInDeckList.Count;
@@ -132,6 +132,19 @@ public class LevelTests : Play
         Assert.Equal(top.value, LevelCash.currentValue);
         Assert.Equal(Const.finishPosition.x, top.transform.position.x, 3);
         Assert.Equal(Quaternion.identity, top.spritesTransform.localRotation);
+
+        // the validator looks a second after a click, here on a covered card
+        CardData covered = field.First(c => !c.unlocked);
+        foreach (CardData c in field) c.value = (LevelCash.currentValue + 5) % 13 + 1; // six away: no open card fits
+        LevelScene.fClick(covered, 1.1f);
+        Assert.False(Validator.gate.buttonEnd.activeSelf); // the deck still draws
+        while (CardStorage.cardsInDeckList.Count > 0) LevelScene.fClick(LevelScene.fDeck());
+        foreach (CardData c in field) c.value = (LevelCash.currentValue + 5) % 13 + 1;
+        LevelScene.fClick(covered, 1.1f);
+        Assert.True(Validator.gate.buttonEnd.activeSelf);
+        LevelCash.currentValue = Const.jokerValue; // a joker on the pile: every open card is a move
+        LevelScene.fClick(covered, 1.1f);
+        Assert.False(Validator.gate.buttonEnd.activeSelf);
     }
 
     [Fact]
@@ -241,10 +254,14 @@ public class LevelTests : Play
     [Theory]
     [InlineData(6, "1.0")]
     [InlineData(8, "1.2")]
-    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsIt(int takes, string bonus)
+    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsItAndTheFifthMoveDealsACardBonus(int takes, string bonus)
     {
-        fEnter(1);
-        for (int i = 0; i < takes; i++) LevelScene.fTake(field.First(c => c.unlocked));
+        fEnter(2); // card bonuses open on level 2
+        for (int i = 0; i < takes; i++)
+        {
+            Assert.Equal(i >= 5, field.Any(c => c.bonusType != BonusType.Null));
+            LevelScene.fTake(field.First(c => c.unlocked && c.bonusType == BonusType.Null));
+        }
         Assert.Equal(takes, Bonus.gate.combo);
         LevelScene.fClick(LevelScene.fDeck(), 1f);
         Assert.Equal(0, Bonus.gate.combo);

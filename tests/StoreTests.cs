@@ -54,6 +54,8 @@ public class StoreTests : MenuScene
 
         LevelScene.fClick(joker);
         Assert.Same(joker, CardStorage.cardsCollectedList.Last());
+        // on a joker every open card is a move, and level 1's help lights them
+        Assert.All(CardStorage.cardsOnFieldList, c => Assert.Equal(c.unlocked, c.onHover));
         CardData any = CardStorage.cardsOnFieldList.First(c => c.unlocked);
         LevelScene.fClick(any);
         Assert.Same(any, CardStorage.cardsCollectedList.Last());
