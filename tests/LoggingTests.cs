@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Unity = UnityEngine.SceneManagement.SceneManager;
@@ -34,12 +35,15 @@ public class LoggingTests : Play
     }
 
     [Fact]
-    public void TheValidatorsResultAndLookupsByKey()
+    public void TheCardCreatorsAndTheValidatorsRecordsAndLookupsByKey()
     {
         fStart();
         fTempData();
-        ProfilerCreator.fCreateProfile("Ann"); // a level runs with a profile loaded, not what earlier tests left
-        ProfilerLoader.fLoadAllData();
+        LevelScene.fRegister();
+        LevelScene.fProfile(1, "Ann"); // a level runs with a profile loaded, not what earlier tests left
+        Assert.True(LevelScene.fLoad());
+        Assert.Contains(Logger.fGetLogItemOnEnd(Logs.create), CardStorage.cardsOnFieldList.Concat(CardStorage.cardsInDeckList).Concat(CardStorage.cardsCollectedList));
+
         Validator validator = null;
         Host.fRegisterScene(Scenes.level, () =>
         {
