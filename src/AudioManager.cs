@@ -75,17 +75,8 @@ public class AudioManager : MonoBehaviour
 
     public void fPlaySoundReplay(AudioKey key)
     {
-        // A pending fNormolizeSound is cancelled, and the music comes back at once.
-        CancelInvoke();
-        if (oldMusicVolume != 0) fNormolizeSound();
-        try
-        {
-            selected.source.Stop();
-        }
-        catch
-        {
-
-        }
+        // Stops the previous sound through fStop, which also ends a ducking at once.
+        fStop();
 
         foreach (AudioSound sound in sounds)
         {
@@ -124,6 +115,7 @@ public class AudioManager : MonoBehaviour
 
     public void fStop()
     {
+        // A pending fNormolizeSound is cancelled, and the music comes back at once.
         CancelInvoke();
         if (oldMusicVolume != 0) fNormolizeSound();
         try
