@@ -123,9 +123,9 @@ public class GameSystems : Game
 
         if (levelSelect >= levelsInPack)
         {
-            // After the last level of a pack, the pack only advances if its world is unlocked;
-            // otherwise selection goes back to level 0 of the same pack.
-            if (fCanOpenNextWorld(packSelect))
+            // After the last level of a pack, the pack only advances if the next pack's world is
+            // unlocked; otherwise selection goes back to level 0 of the same pack.
+            if (fCanOpenNextWorld(packSelect + 1))
             {
                 packSelect++;
             }

@@ -16,7 +16,8 @@ public class ProfilerPreload : ProfilerData
         {
             fLoadFile();
         }
-        catch
+        // Only a missing file is created anew; a file that is there but fails to load is kept.
+        catch (Exception) when (!File.Exists(path + "/" + ProfilerConstants.fileName))
         {
             fCreateFile();
         }

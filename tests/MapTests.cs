@@ -249,6 +249,9 @@ public class MapTests : Play
         Assert.False(GameSystems.fCanOpenNextWorld());
         GameSystems.fOpenNextLevel(7, 3);
         Assert.False(Game.levelOpen[8, 0]);
+        Game.levelSelect = 3;
+        GameSystems.fIncrementLevel(); // the next world is shut: the same pack, from its first level
+        Assert.Equal(new[] { 7, 0 }, new[] { Game.packSelect, Game.levelSelect });
         Game.levelStars[7, 3] = 1;
         Assert.True(GameSystems.fCanOpenNextWorld());
         GameSystems.fOpenNextLevel(7, 3);

@@ -20,5 +20,10 @@ public class StartTests : Play
         Assert.Equal(0, ProfilerSystems.fGetProfileCount());
         Assert.Null(GameObject.Find("Loader"));
         Assert.Empty(Host.errors);
+
+        // a profile file that is there but fails to load is not replaced by a blank one
+        File.WriteAllText(profileFile, "<broken");
+        Assert.ThrowsAny<System.Xml.XmlException>(() => ProfilerPreload.fFirstLoad());
+        Assert.Equal("<broken", File.ReadAllText(profileFile));
     }
 }
