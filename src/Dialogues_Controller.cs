@@ -59,14 +59,15 @@ public class Dialogues_Controller : MonoBehaviour
     }
     void Update()
     {
-        // Once every page has been shown, input is ignored for good; only the auto-click or skip
-        // can reach the finish.
-        if (page >= data[index].pages.Length)
+        // Once the scene has finished, input is ignored for good; a key on the last page finishes
+        // it, as its auto-click does.
+        if (page > data[index].pages.Length)
         {
             this.enabled = false;
             return;
         }
-        if (Input.anyKeyDown)
+        // A page's lock timeout holds off key presses.
+        if (Input.anyKeyDown && !lockScreen)
         {
             // Cancels a pending auto-advance so a key press and the timer don't both turn the same
             // page.
@@ -112,6 +113,7 @@ public class Dialogues_Controller : MonoBehaviour
         }
         else
         {
+            page++;
             fFinish();
         }
     }

@@ -20,12 +20,15 @@ public class HiddenPage : MonoBehaviour
     }
     public void fHideGUI()
     {
-        // Re-enables the animator, because fVeiwGUI may have turned it off.
+        // Re-enables the animator, because fVeiwGUI may have turned it off, and cancels a stop
+        // fVeiwGUI still has pending, which would freeze the hide clip.
+        CancelInvoke("fDisableAnimation");
         animator.enabled = true;
         animator.Play("Hide_GUI");
     }
     public void fHideGUIFinish()
     {
+        CancelInvoke("fDisableAnimation");
         animator.enabled = true;
         animator.Play("Hide_GUI_Finish");
     }

@@ -29,13 +29,17 @@ public class StoryScenes : Play
         TextMeshProUGUI text = d.data[0].pages[0].windowText;
         Assert.Equal("Welcome, Alice! The old kingdom has lost its colours.", text.text);
         Assert.Equal("page0", d.anim.state);
+        d.data[0].pages[2].autoClick = 0; // the last page waits for a key
 
+        Host.fRun(1f); // the page's lock
         Host.fPressKey("space");
         Host.fFrame();
         Assert.Equal("Each card you play brings a little of them back.", text.text);
         Host.fRun(2.1f); // the page's timer turns it
         Assert.Equal("Clear the table and the road will open.", text.text);
+        Host.fRun(3f);
         Assert.True(SceneManager.fActiveSceneIs(Scenes.dialogue));
+        Host.fPressKey("space");
         Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.level)));
 
         Game.dialogues[0] = false;
@@ -153,6 +157,11 @@ public class StoryScenes : Play
         Host.fRun(5.1f, 0.1f);
         Assert.False(h.HOs[1].light.activeSelf);
         Assert.InRange(h.hintProgressLarge.fillAmount, 0.05f, 0.15f); // drained, then refilling
+
+        h.HP.fVeiwGUI();
+        h.HP.fHideGUIFinish(); // within the show clip's two seconds
+        Host.fRun(2.1f);
+        Assert.True(h.HP.animator.enabled);
         Assert.Empty(Host.errors);
     }
 
