@@ -19,6 +19,7 @@ public class LoadingBar : MonoBehaviour
     public float speedRotation;                 // Rotation speed of the loading element
 
     private AsyncOperation async;               // Helps to load level in nonblocking thread
+    private bool destroying;                    // fDestroyAll is queued, once
 
     private const float HALF_LOAD = 0.5f;       // Progress shown while loading hasn`t started
     private const float DESTROY_TIME = 0.25f;   // Delay before destroying current level
@@ -58,9 +59,9 @@ public class LoadingBar : MonoBehaviour
         if (bar.fillAmount >= 0.9f)
         {
             bar.fillAmount = 1f;
-            // This runs every frame once the bar is full, so several fDestroyAll calls can be
-            // queued.
-            Invoke("fDestroyAll", DESTROY_TIME);
+            // This runs every frame once the bar is full, but fDestroyAll is queued only once.
+            if (!destroying) Invoke("fDestroyAll", DESTROY_TIME);
+            destroying = true;
         }
     }
 

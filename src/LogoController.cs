@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,13 +38,13 @@ public class LogoController : MonoBehaviour
         }
 
 		// Replace logo from local folder, if these exsist
-        fLoadLogo();
+        StartCoroutine(fLoadLogo());
     }
 
     /// <summary>
     /// Method replace logo if these exsist in local language directory
     /// </summary>
-    private void fLoadLogo()
+    private IEnumerator fLoadLogo()
 	{
 		// The path is built relative to the data folder, the same one Localizator reads from.
 		if (Directory.Exists(Application.dataPath + "/../Snow White Solitaire. Charmed Kingdom_Data/Resources/Localization/" + Status.language + "/"))
@@ -55,11 +56,13 @@ public class LogoController : MonoBehaviour
 
 			if (File.Exists(path))
 			{
-				// The WWW is not awaited, so the texture is read right after the request is made.
+				// The texture is read once the request has finished, and the request is then released.
 				www = new WWW("file:///" + path);
+				yield return www;
 				// The pivot is the bottom-left corner at 10 pixels per unit.
 				image.sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, www.texture.width, 
 					www.texture.height), new Vector2(0, 0), 10.0f);
+				www.Dispose();
 			}
 		}
 	}

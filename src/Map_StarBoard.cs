@@ -10,7 +10,7 @@ public class Map_StarBoard : MonoBehaviour {
     public int world;
 
     void Start () {
-        string open = GameSystems.fGetAllStars((world - 1) * Game.packsInWorld, world * Game.packsInWorld) + "/" + Game.maxWorldStars;
+        string open = GameSystems.fGetAllStars(world * Game.packsInWorld, (world + 1) * Game.packsInWorld) + "/" + Game.maxWorldStars;
         string close = GameSystems.fGetAllStars() + "/" + Game.worldCost[world];
         string locked = "" + Game.worldCost[world];
         // A world counts as open when the first level of its first pack is open.

@@ -6,7 +6,7 @@ public class ZoomController : MonoBehaviour
 
     /// <summary>
     /// Static, so it survives scene loads: a zoom started before a load makes the next scene start
-    /// zoomed in and zoom back out.
+    /// zoomed in and zoom back out, and that zoom out clears it.
     /// </summary>
     public static bool isZoom = false;
 
@@ -38,6 +38,7 @@ public class ZoomController : MonoBehaviour
         if (isZoom)
         {
             fZoom("-");
+            isZoom = false;
         }
     }
 

@@ -30,7 +30,7 @@ public class ZoomTarget : MonoBehaviour
         {
             if (key == "+")
             {
-                if (target.position != finish)
+                if (target.localPosition != finish)
                 {
                     target.localPosition = Vector3.MoveTowards(target.localPosition, finish, speed);
 
@@ -46,12 +46,16 @@ public class ZoomTarget : MonoBehaviour
             }
             else if (key == "-")
             {
-                if (target.position != start)
+                if (target.localPosition != start)
                 {
                     target.localPosition = Vector3.MoveTowards(target.localPosition, start, speed);
 
                     time += step;
                     speed = Math.Abs((finish - start).z) / time;
+                }
+                else
+                {
+                    isZoom = false;
                 }
             }
             else

@@ -187,18 +187,21 @@ namespace UnityEngine
             return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name };
         }
     }
-    /// <summary> Loads a local file: a PNG becomes its texture </summary>
+    /// <summary> Loads a local file, done from the next frame on: a PNG becomes its texture </summary>
     public class WWW : IDisposable
     {
         public string url, error;
-        public bool isDone = true;
-        public Texture2D texture;
+        int frame = Host.frame;
+        Texture2D loaded;
+        public bool isDone { get { return Host.frame > frame; } }
+        /// <summary> Before the load is done, an empty placeholder </summary>
+        public Texture2D texture { get { return isDone ? loaded : new Texture2D(8, 8); } }
         public WWW(string url)
         {
             this.url = url;
             string file = url.StartsWith("file://") ? url.Substring(7).TrimStart('/') : url;
             if (!Path.IsPathRooted(file) && url.StartsWith("file://")) file = "/" + file;
-            if (File.Exists(file)) texture = Texture2D.fFromFile(file); else error = "not found";
+            if (File.Exists(file)) loaded = Texture2D.fFromFile(file); else error = "not found";
         }
         public void Dispose() { }
     }

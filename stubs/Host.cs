@@ -418,6 +418,7 @@ namespace UnityEngine
             if (fresh) return true;
             if (wait is WaitForSeconds) return Time.time + 1e-5f >= until;
             if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
+            if (wait is WWW) return ((WWW)wait).isDone;
             if (wait is Coroutine) return ((Coroutine)wait).done;
             return Host.frame > frame;
         }
@@ -441,7 +442,6 @@ namespace UnityEngine
                 frame = Host.frame;
                 if (wait is IEnumerator) { stack.Push((IEnumerator)wait); fresh = true; }
                 if (wait is WaitForSeconds) until = Time.time + ((WaitForSeconds)wait).seconds;
-                if (wait is WWW) fresh = true;
             }
         }
     }

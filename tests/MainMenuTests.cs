@@ -25,6 +25,16 @@ public class MainMenuTests : MenuScene
         Assert.False(zoom.hiders.activeSelf);
         Assert.True(Host.fRunUntil(() => SceneManager.fActiveSceneIs(Scenes.map), 5f));
         Assert.NotNull(GameObject.Find("MapPlaceholder"));
+
+        // the next main menu starts zoomed in and zooms out, the one after starts as it is
+        for (int i = 0; i < 2; i++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.mainMenu);
+            Host.fFrame();
+            Host.fFrame();
+            Assert.Equal(i == 0, menu.ZC.hiders.activeSelf);
+            Assert.Equal(i == 0, menu.ZC.targets.All(t => t.target.localPosition.z > 0));
+        }
         Assert.Empty(Host.errors);
     }
 

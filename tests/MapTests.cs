@@ -154,7 +154,7 @@ public class MapTests : Play
     [Fact]
     public void BeansAndStarBoardsShowTheProfile()
     {
-        fOpenMap(33, () => { Game.beansOpen[1] = true; for (int i = 0; i < 32; i++) Game.levelStars[i / 4, i % 4] = 2; });
+        fOpenMap(33, () => { Game.beansOpen[1] = true; for (int i = 0; i < 33; i++) Game.levelStars[i / 4, i % 4] = 2; });
 
         Assert.Equal(new[] { false, true, false, false, false }, MapScene.beans.Select(b => b.gameObject.activeSelf));
         Map_Beans_State bean = MapScene.beans[1];
@@ -165,8 +165,8 @@ public class MapTests : Play
         Assert.True(bean.window_items.activeSelf);
         Host.fMessage(bean.gameObject, "OnPointerExit", new PointerEventData());
         Assert.False(bean.window_items.activeSelf);
-        // past an open world its stars, at the next gate all stars against its cost, then the costs
-        Assert.Equal(new[] { "64/96", "64/180", "270", "360" }, MapScene.boards.Select(b => b.starAmount.text));
+        // an open world its own stars, at the next gate all stars against its cost, then the costs
+        Assert.Equal(new[] { "2/96", "66/180", "270", "360" }, MapScene.boards.Select(b => b.starAmount.text));
     }
 
     [Fact]
