@@ -162,9 +162,7 @@ public struct Logs
     
     public static string fullScreen
     {
-        // This returns the same value as exitGame, so fullScreen and exitGame events cannot be
-        // told apart by key.
-        get { return "ExitGame"; }
+        get { return "FullScreen"; }
     }
     
     public static string switchCursor

@@ -20,14 +20,14 @@ public class Map_Beans_State : MonoBehaviour,IPointerDownHandler, IPointerUpHand
     public void OnPointerEnter(PointerEventData eventData)
     {
         enter = true;
-        // Each enter schedules another call, so quickly leaving and re-entering queues more than
-        // one.
+        // Leaving cancels the call, so the window and its sound come only while the pointer stays.
         Invoke("Actived", 0.5f);
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
         enter = false;
+        CancelInvoke("Actived");
         window_items.SetActive(enter);
     }
 

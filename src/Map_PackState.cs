@@ -63,7 +63,7 @@ public class Map_PackState : MonoBehaviour ,IPointerDownHandler, IPointerUpHandl
         if ((pack + 1) % 4 == 0)
         {
             var x = GameSystems.fGetAllStars(pack);
-            if (x >= Game.maxStars)
+            if (x > Game.maxStars - 3)
             {
                 x = Game.maxStars - 3;
             }

@@ -48,10 +48,10 @@ public class SplashController : MonoBehaviour
                 if (curWay == string.Empty) continue;
                 WWW www = new WWW("file:///" + curWay);
                 yield return www;
-                // Loaded images go to the slot of their file number, but splashesCount becomes how
-                // many were found, so gaps shift which slots are shown.
-                splash[i].sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f), 10);
-                splashRect[i].sizeDelta = new Vector2(www.texture.width, www.texture.height);
+                // Loaded images fill the slots in order, and splashesCount becomes how many were found,
+                // so gaps in the file numbers are closed up.
+                splash[count].sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f), 10);
+                splashRect[count].sizeDelta = new Vector2(www.texture.width, www.texture.height);
                 count++;
             }
 
