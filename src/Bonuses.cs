@@ -14,6 +14,8 @@ public class Bonuses : MonoBehaviour
 
     int bonus;
     CardData cashedCard;
+    // The cards given a bonus, oldest first; each expiry timer runs out the oldest.
+    List<CardData> cashedCards = new List<CardData> { };
 
     public static Bonuses gate;
 
@@ -48,10 +50,9 @@ public class Bonuses : MonoBehaviour
             int selectedBonusIndex = UnityEngine.Random.Range(0, selectedCards.Count);
             cashedCard = selectedCards[selectedBonusIndex];
             cashedCard.bonusType = BonusType.fGetRandom();
-            // Cancels the previous expiry timer, so the earlier bonus card keeps its bonus after
-            // this point.
-            this.CancelInvoke();
-            this.Invoke("fDeactivateBonus", this.bonusDeactivationTime);
+            // Each bonus card gets its own expiry timer, so an earlier card's bonus still runs out.
+            cashedCards.Add(cashedCard);
+            this.Invoke("fBonusTimeout", this.bonusDeactivationTime);
         }
     }
 
@@ -218,6 +219,15 @@ public class Bonuses : MonoBehaviour
                 fAddMoney();
                 break;
         }
+    }
+
+    private void fBonusTimeout()
+    {
+        cashedCard = cashedCards[0];
+        cashedCards.RemoveAt(0);
+        // A card given a bonus again keeps it until its later timer.
+        if (!cashedCards.Contains(cashedCard))
+            fDeactivateBonus();
     }
 
     private void fDeactivateBonus()

@@ -266,6 +266,11 @@ public class LevelTests : Play
         LevelScene.fClick(LevelScene.fDeck(), 1f);
         Assert.Equal(0, Bonus.gate.combo);
         Assert.Equal(bonus, Bonus.gate.bonusLabel.text);
+
+        // with two card bonuses out, each runs out on its own timer
+        while (field.Count(c => c.bonusType != BonusType.Null) < 2) LevelScene.fClick(LevelScene.fDeck());
+        Host.fRun(10f);
+        Assert.DoesNotContain(field, c => c.bonusType != BonusType.Null);
     }
 
     [Theory]
