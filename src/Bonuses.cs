@@ -78,10 +78,11 @@ public class Bonuses : MonoBehaviour
         {
             fRandom();
         }
-        // Only non-progress bonuses clear the cached card; this needs an earlier activation, or
-        // cashedCard is null.
+        // Only non-progress bonuses clear a card: the used one, found by its position among the
+        // bonus cards.
         if (!isProgressBonys)
         {
+            cashedCard = cashedCards.Find(c => c.position == position);
             fDeactivateBonus();
         }
     }

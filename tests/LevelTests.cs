@@ -254,7 +254,7 @@ public class LevelTests : Play
     [Theory]
     [InlineData(6, "1.0")]
     [InlineData(8, "1.2")]
-    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsItAndTheFifthMoveDealsACardBonus(int takes, string bonus)
+    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsItAndEveryFifthMoveDealsACardBonusWithItsOwnTimer(int takes, string bonus)
     {
         fEnter(2); // card bonuses open on level 2
         for (int i = 0; i < takes; i++)
@@ -267,8 +267,15 @@ public class LevelTests : Play
         Assert.Equal(0, Bonus.gate.combo);
         Assert.Equal(bonus, Bonus.gate.bonusLabel.text);
 
-        // with two card bonuses out, each runs out on its own timer
-        while (field.Count(c => c.bonusType != BonusType.Null) < 2) LevelScene.fClick(LevelScene.fDeck());
+        // every fifth move deals one: the older card's bonus used on it leaves the newer card its
+        // bonus, and with two out each runs out on its own timer
+        CardData older = field.Single(c => c.bonusType != BonusType.Null);
+        for (int i = takes; i < 8; i++) LevelScene.fClick(LevelScene.fDeck());
+        LevelScene.fTake(older);
+        Assert.Single(field, c => c.bonusType != BonusType.Null);
+        while (field.Count(c => c.bonusType != BonusType.Null) < 2)
+            if (CardStorage.cardsInDeckList.Count > 0) LevelScene.fClick(LevelScene.fDeck());
+            else LevelScene.fTake(field.First(c => c.unlocked && c.bonusType == BonusType.Null));
         Host.fRun(10f);
         Assert.DoesNotContain(field, c => c.bonusType != BonusType.Null);
     }
