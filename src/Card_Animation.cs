@@ -179,16 +179,16 @@ public class Card_Animation : MonoBehaviour
             }
             else
             {
+                upend = false;
                 if(!wiggle)
                 {
-                    upend = false;
                     enabled = false;
                 }
             }
         }
-        // Wiggle steps through each target rotation in turn; the component stops only when neither
-        // upend nor wiggle remains.
-        if(wiggle && counter < wiggles.Length && LevelLoader.loaded)
+        // Wiggle waits for an upend to finish, then steps through each target rotation in turn;
+        // the component stops only when neither upend nor wiggle remains.
+        if(wiggle && !upend && counter < wiggles.Length && LevelLoader.loaded)
         {
             if (CD.spritesTransform.localRotation != Quaternion.Euler(wiggles[counter].x, wiggles[counter].y, wiggles[counter].z))
             {

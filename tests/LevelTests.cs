@@ -100,9 +100,16 @@ public class LevelTests : Play
         Assert.All(above, c => Assert.Contains(c, covered.cardsUp));
         LevelScene.fTake(above[0]);
         Assert.False(covered.active);
-        LevelScene.fTake(above[1]);
+        above[1].value = LevelCash.fGetModifyValue(LevelCash.currentValue, 1);
+        LevelScene.fClick(above[1], 0f);
         Assert.True(covered.unlocked);
         Assert.All(field.Where(c => c.layer == 0), c => Assert.False(c.unlocked));
+        // a deck draw while it still turns wiggles it as a fit: it ends turned and can be taken
+        covered.value = LevelCash.fGetModifyValue(LevelCash.currentValue, 1);
+        LevelScene.fClick(LevelScene.fDeck(), 2f);
+        Assert.Equal(Quaternion.identity, covered.spritesTransform.localRotation);
+        LevelScene.fTake(covered);
+        Assert.Same(covered, pile.Last());
     }
 
     [Fact]
