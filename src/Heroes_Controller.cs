@@ -4,8 +4,9 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Plays the intro scene on the level where a hero is first met. Each click, or the autoClick
-/// timer, moves to the next page, and the level starts once the pages run out.
+/// Plays the intro scene on the level where a hero is first met. Each click once the page's lock
+/// time has passed, or the autoClick timer, moves to the next page, and the level starts once the
+/// pages run out.
 /// </summary>
 public class Heroes_Controller : MonoBehaviour
 {
@@ -72,7 +73,7 @@ public class Heroes_Controller : MonoBehaviour
 
     private void Update()
     {
-        if (!isFinish && Input.GetMouseButtonDown(0))
+        if (!isFinish && Input.GetMouseButtonDown(0) && !lockScreen)
         {
             fNextPage();
         }

@@ -179,7 +179,13 @@ public class HeroTests : MenuScene
     [Fact]
     public void AHerosIntroPlaysOnceOnItsLevelThenDealsAndTheHeroIsSavedOpen()
     {
-        LevelScene.fRegister(fExtras);
+        // the second page holds clicks for 1 s
+        LevelScene.fRegister(() =>
+        {
+            fExtras();
+            Heroes_Pages[] pages = GameObject.Find("Heroes_Controller").GetComponent<Heroes_Controller>().data[0].pages;
+            pages[1].lockScreen = 1f;
+        });
         fStart();
         LevelScene.fProfile(2);
         UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.level);
@@ -192,6 +198,9 @@ public class HeroTests : MenuScene
         fMouseClick();
         Assert.Equal(("My sword turns the pile's card to one you can play.", "Page2"), (text.text, hc.anim.state));
         Assert.False(hc.cards.activeSelf);
+        fMouseClick(); // during the lock
+        Assert.False(hc.cards.activeSelf);
+        Host.fRun(1f);
         fMouseClick();
         Assert.True(hc.cards.activeSelf);
         Assert.True(Host.fRunUntil(() => LevelLoader.loaded));
