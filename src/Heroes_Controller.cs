@@ -75,6 +75,8 @@ public class Heroes_Controller : MonoBehaviour
     {
         if (!isFinish && Input.GetMouseButtonDown(0) && !lockScreen)
         {
+            // Cancels a pending auto-advance so a click and the timer don't both turn the same page.
+            CancelInvoke();
             fNextPage();
         }
     }

@@ -179,11 +179,12 @@ public class HeroTests : MenuScene
     [Fact]
     public void AHerosIntroPlaysOnceOnItsLevelThenDealsAndTheHeroIsSavedOpen()
     {
-        // the second page holds clicks for 1 s
+        // the first page turns by itself after 1.5 s, the second holds clicks for 1 s
         LevelScene.fRegister(() =>
         {
             fExtras();
             Heroes_Pages[] pages = GameObject.Find("Heroes_Controller").GetComponent<Heroes_Controller>().data[0].pages;
+            pages[0].autoClick = 1.5f;
             pages[1].lockScreen = 1f;
         });
         fStart();
@@ -200,7 +201,8 @@ public class HeroTests : MenuScene
         Assert.False(hc.cards.activeSelf);
         fMouseClick(); // during the lock
         Assert.False(hc.cards.activeSelf);
-        Host.fRun(1f);
+        Host.fRun(1f); // past the lock and the first page's timer, which the click cancelled
+        Assert.False(hc.cards.activeSelf);
         fMouseClick();
         Assert.True(hc.cards.activeSelf);
         Assert.True(Host.fRunUntil(() => LevelLoader.loaded));
