@@ -49,8 +49,8 @@ public class Card_K : MonoBehaviour {
     // Assumes at least one card is collected; an empty pile throws here.
     CardStorage.cardsCollectedList[CardStorage.cardsCollectedList.Count - 1].CARD_ANIMATION.fBurnCard();
 
-    // With a card left under the burned one it becomes the current value; otherwise a deck card is
-    // drawn after 1 second.
+    // With a card left under the burned one it becomes the current value; otherwise a deck card, if
+    // one is left, is drawn after 1 second.
     if (CardStorage.cardsCollectedList.Count - 2 >= 0) {
       LevelCash.currentValue = CardStorage.cardsCollectedList[CardStorage.cardsCollectedList.Count - 2].value;
     }
@@ -80,7 +80,10 @@ public class Card_K : MonoBehaviour {
   }
   //----------------------------------------------------------------------------
   void fColceckDesk () {
-    // Throws if the deck is empty when the delayed call runs.
+    // With the deck already empty when the delayed call runs, nothing is drawn.
+    if (CardStorage.cardsInDeckList.Count == 0) {
+      return;
+    }
     CardStorage.cardsInDeckList[CardStorage.cardsInDeckList.Count - 1].GetComponent<Card_Deck>().fCollectCard();
   }
   //----------------------------------------------------------------------------
