@@ -6,9 +6,9 @@ public class TheTime : MonoBehaviour {
     {
         string s = string.Empty;
 
-        // Hours are written with no separator before the minutes, and minutes are not zero-padded;
-        // for example 2:05 stays 2:05.
-        s += ((value.Hours > 0 ? value.Hours.ToString() : string.Empty)+value.Minutes + (value.Seconds > 9 ? ":" : ":0") + value.Seconds);
+        // Hours, when there are any, come before zero-padded minutes, as in 1:05:00; without hours
+        // minutes are not zero-padded, so 2:05 stays 2:05.
+        s += ((value.Hours > 0 ? value.Hours + (value.Minutes > 9 ? ":" : ":0") : string.Empty)+value.Minutes + (value.Seconds > 9 ? ":" : ":0") + value.Seconds);
 
         return s;
     }
