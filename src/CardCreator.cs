@@ -103,8 +103,8 @@ public class CardCreator : MonoBehaviour
     }
 
     /// <summary>
-    /// Like the other overload, but it copies its value and sprite from CD, and the value parameter
-    /// is ignored. The extra 0.1 in z puts it a little off the original card's depth.
+    /// Like the other overload, but it copies its value, suit and sprite from CD, and the value
+    /// parameter is ignored. The extra 0.1 in z puts it a little off the original card's depth.
     /// </summary>
     public void fCreateFromXml(XmlNode nod, bool normal, CardData CD, int value)
     {
@@ -120,6 +120,7 @@ public class CardCreator : MonoBehaviour
         c.type = CardType.fCreateCardType(normal ? "N" : el.GetAttribute("type"));
 
         c.active = Convert.ToBoolean(el.GetAttribute("active"));
+        c.suit = CD.suit;
         c.value = CD.value;
         c.num.sprite = CD.num.sprite;
         c.layer = Convert.ToInt32(el.GetAttribute("layer"));
