@@ -153,8 +153,8 @@ public struct CardType
 
     public override bool Equals(object o)
     {
-        // Boxes this struct, so Equals never returns true; use == instead.
-        return object.ReferenceEquals(this, o);
+        // Agrees with ==, so lookups in collections match equal types.
+        return o is CardType && this == (CardType)o;
     }
 
     public override int GetHashCode()
