@@ -38,7 +38,8 @@ public class CardController : MonoBehaviour
     public static void fRelocationWildCard(CardData cd)
     {
         int i = 0;
-        for (int j = CardStorage.cardsWildList.Count; j < LevelCash.wildValues.Length; j++)
+        // A skipped card in the list takes no slot, so the zeroing starts one slot earlier.
+        for (int j = CardStorage.cardsWildList.Count - (CardStorage.cardsWildList.Contains(cd) ? 1 : 0); j < LevelCash.wildValues.Length; j++)
         {
             LevelCash.wildValues[j] = 0;
         }
@@ -46,8 +47,7 @@ public class CardController : MonoBehaviour
         {
             if (card == cd)
             {
-                // The skipped card takes no slot, so the cards after it move up and the last used
-                // slot is never zeroed.
+                // The skipped card takes no slot, so the cards after it move up.
                 continue;
             }
             card.position = new Vector3(Const.wildPosition.x + 0.4f * i, Const.wildPosition.y, Const.wildPosition.z - 0.5f * i);
