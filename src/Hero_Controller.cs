@@ -46,6 +46,8 @@ public class Hero_Controller : MonoBehaviour
     private void OnMouseEnter()
     {
         veiw = true;
+        // A call still pending from an earlier hover is dropped, so the window waits the full time.
+        CancelInvoke();
         Invoke("fVeiw", time);
     }
     private void OnMouseExit()
