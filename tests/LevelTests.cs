@@ -280,9 +280,8 @@ public class LevelTests : Play
         for (int i = takes; i < 8; i++) LevelScene.fClick(LevelScene.fDeck());
         LevelScene.fTake(older);
         Assert.Single(field, c => c.bonusType != BonusType.Null);
-        while (field.Count(c => c.bonusType != BonusType.Null) < 2)
-            if (CardStorage.cardsInDeckList.Count > 0) LevelScene.fClick(LevelScene.fDeck());
-            else LevelScene.fTake(field.First(c => c.unlocked && c.bonusType == BonusType.Null));
+        while (field.Count(c => c.bonusType != BonusType.Null) < 2 && CardStorage.cardsInDeckList.Count > 0)
+            LevelScene.fClick(LevelScene.fDeck());
         Host.fRun(10f);
         Assert.DoesNotContain(field, c => c.bonusType != BonusType.Null);
     }
