@@ -179,7 +179,14 @@ public class HeroTests : MenuScene
     [Fact]
     public void AHerosIntroPlaysOnceOnItsLevelThenDealsAndTheHeroIsSavedOpen()
     {
-        LevelScene.fRegister(fExtras);
+        // the first page turns by itself after 1.5 s, the second holds clicks for 1 s
+        LevelScene.fRegister(() =>
+        {
+            fExtras();
+            Heroes_Pages[] pages = GameObject.Find("Heroes_Controller").GetComponent<Heroes_Controller>().data[0].pages;
+            pages[0].autoClick = 1.5f;
+            pages[1].lockScreen = 1f;
+        });
         fStart();
         LevelScene.fProfile(2);
         UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.level);
@@ -191,6 +198,10 @@ public class HeroTests : MenuScene
         Assert.Equal(("Well met, Tester! I am the knight.", "Page1"), (text.text, hc.anim.state));
         fMouseClick();
         Assert.Equal(("My sword turns the pile's card to one you can play.", "Page2"), (text.text, hc.anim.state));
+        Assert.False(hc.cards.activeSelf);
+        fMouseClick(); // during the lock
+        Assert.False(hc.cards.activeSelf);
+        Host.fRun(1f); // past the lock and the first page's timer, which the click cancelled
         Assert.False(hc.cards.activeSelf);
         fMouseClick();
         Assert.True(hc.cards.activeSelf);

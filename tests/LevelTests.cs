@@ -100,9 +100,16 @@ public class LevelTests : Play
         Assert.All(above, c => Assert.Contains(c, covered.cardsUp));
         LevelScene.fTake(above[0]);
         Assert.False(covered.active);
-        LevelScene.fTake(above[1]);
+        above[1].value = LevelCash.fGetModifyValue(LevelCash.currentValue, 1);
+        LevelScene.fClick(above[1], 0f);
         Assert.True(covered.unlocked);
         Assert.All(field.Where(c => c.layer == 0), c => Assert.False(c.unlocked));
+        // a deck draw while it still turns wiggles it as a fit: it ends turned and can be taken
+        covered.value = LevelCash.fGetModifyValue(LevelCash.currentValue, 1);
+        LevelScene.fClick(LevelScene.fDeck(), 2f);
+        Assert.Equal(Quaternion.identity, covered.spritesTransform.localRotation);
+        LevelScene.fTake(covered);
+        Assert.Same(covered, pile.Last());
     }
 
     [Fact]
@@ -254,7 +261,7 @@ public class LevelTests : Play
     [Theory]
     [InlineData(6, "1.0")]
     [InlineData(8, "1.2")]
-    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsItAndTheFifthMoveDealsACardBonus(int takes, string bonus)
+    public void AComboPastSixRaisesTheBonusWhenTheDeckEndsItAndEveryFifthMoveDealsACardBonusWithItsOwnTimer(int takes, string bonus)
     {
         fEnter(2); // card bonuses open on level 2
         for (int i = 0; i < takes; i++)
@@ -266,6 +273,17 @@ public class LevelTests : Play
         LevelScene.fClick(LevelScene.fDeck(), 1f);
         Assert.Equal(0, Bonus.gate.combo);
         Assert.Equal(bonus, Bonus.gate.bonusLabel.text);
+
+        // every fifth move deals one: the older card's bonus used on it leaves the newer card its
+        // bonus, and with two out each runs out on its own timer
+        CardData older = field.Single(c => c.bonusType != BonusType.Null);
+        for (int i = takes; i < 8; i++) LevelScene.fClick(LevelScene.fDeck());
+        LevelScene.fTake(older);
+        Assert.Single(field, c => c.bonusType != BonusType.Null);
+        while (field.Count(c => c.bonusType != BonusType.Null) < 2 && CardStorage.cardsInDeckList.Count > 0)
+            LevelScene.fClick(LevelScene.fDeck());
+        Host.fRun(10f);
+        Assert.DoesNotContain(field, c => c.bonusType != BonusType.Null);
     }
 
     [Theory]
