@@ -1,29 +1,27 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Returns a shuffled copy; the input array is left unchanged.
-/// </summary>
-public class Array<T>
+public class Array
 {
-    public T[] SortArrayRandom(T[] array)
+    /// <summary>
+    /// Returns every integer in [min, max) in random order; when max &lt;= min the array is empty.
+    /// </summary>
+    public static int[] GetRandomNumbersArray(int min, int max)
     {
         List<int> random = new List<int>();
 
-        for(int i = 0; i < array.Length; i++)
+        for (int i = min; i < max; i++)
         {
             random.Add(i);
         }
 
-        T[] result = new T[array.Length];
+        int[] result = new int[random.Count];
         int j = 0;
         int ind = 0;
-        for(; j < result.Length; j++)
+        for (; j < result.Length; j++)
         {
             ind = random[Random.Range(0, random.Count)];
-            result[j] = array[ind];
-            // Remove takes out the value ind; since the list holds distinct indices, each appears
-            // once in the result.
+            result[j] = ind;
             random.Remove(ind);
         }
         return result;
