@@ -24,7 +24,7 @@ public class CardCreator : MonoBehaviour
     /// </summary>
     CardData fCreate()
     {
-        GameObject GO = Instantiate(cardPrefab) as GameObject;
+        GameObject GO = Instantiate(cardPrefab);
         GO.transform.SetParent(cardParent.transform);
         CardData cardScript = GO.GetComponent<CardData>();
         cardScript.CC = CC;
@@ -93,10 +93,10 @@ public class CardCreator : MonoBehaviour
 
         c.suit = CD.suit;
 
-        foreach (CardData el in CD.cardsDown)
+        foreach (CardData cardBelow in CD.cardsDown)
         {
-            el.cardsUp.Add(c);
-            c.cardsDown.Add(el);
+            cardBelow.cardsUp.Add(c);
+            c.cardsDown.Add(cardBelow);
         }
 
         CardStorage.fAddCardOnField(c);
@@ -172,16 +172,16 @@ public class CardCreator : MonoBehaviour
     /// <summary>
     /// A value of 0 marks an empty wild slot, so no card is made for it.
     /// </summary>
-    public void fCreateWild(int value, int num)
+    public void fCreateWild(int value, int slot)
     {
         if (value == 0)
             return;
 
         CardData c = fCreate();
 
-        // Each later slot num shifts by 0.4 in x and 0.5 in z. Slot 2, for example, sits 0.8 and
+        // Each later slot shifts by 0.4 in x and 0.5 in z. Slot 2, for example, sits 0.8 and
         // 1.0 away from wildPosition.
-        c.position = new Vector3(Const.wildPosition.x + 0.4f * num, Const.wildPosition.y, Const.wildPosition.z + 0.5f * num);
+        c.position = new Vector3(Const.wildPosition.x + 0.4f * slot, Const.wildPosition.y, Const.wildPosition.z + 0.5f * slot);
         c.rotation = new Vector3(0, 0, 0);
 
         c.type = CardType.W;

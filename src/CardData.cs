@@ -202,11 +202,11 @@ public class CardData : MonoBehaviour
                 selectionBorderRed.SetActive(value);
             else if (Heroes.dragonActive > 0 && type == CardType.W)
             {
-                bool isActive = false;
+                bool inWildList = false;
                 foreach (CardData CD in CardStorage.cardsWildList)
                     if (CD == this)
-                        isActive = true;
-                if(isActive)
+                        inWildList = true;
+                if(inWildList)
                     selectionBorder.SetActive(value);
             }
             else if (Heroes.dragonActive <= 0 || type != CardType.S)

@@ -16,7 +16,7 @@ public class Card_Animation : MonoBehaviour
     public float lightTime;
     public float borderTime;
     public float dublTime;
-    int counter;
+    int wiggleStep;
     bool doubleSound;
 
     public void fUpend()
@@ -139,7 +139,7 @@ public class Card_Animation : MonoBehaviour
     }
     public void fWiggle()
     {
-        counter = 0;
+        wiggleStep = 0;
         wiggle = true;
         enabled = true;
     }
@@ -188,15 +188,15 @@ public class Card_Animation : MonoBehaviour
         }
         // Wiggle waits for an upend to finish, then steps through each target rotation in turn;
         // the component stops only when neither upend nor wiggle remains.
-        if(wiggle && !upend && counter < wiggles.Length && LevelLoader.loaded)
+        if(wiggle && !upend && wiggleStep < wiggles.Length && LevelLoader.loaded)
         {
-            if (CD.spritesTransform.localRotation != Quaternion.Euler(wiggles[counter].x, wiggles[counter].y, wiggles[counter].z))
+            if (CD.spritesTransform.localRotation != Quaternion.Euler(wiggles[wiggleStep].x, wiggles[wiggleStep].y, wiggles[wiggleStep].z))
             {
-                CD.spritesTransform.localRotation = Quaternion.RotateTowards(CD.spritesTransform.localRotation, Quaternion.Euler(wiggles[counter].x, wiggles[counter].y, wiggles[counter].z), Const.rotateSpeed);
+                CD.spritesTransform.localRotation = Quaternion.RotateTowards(CD.spritesTransform.localRotation, Quaternion.Euler(wiggles[wiggleStep].x, wiggles[wiggleStep].y, wiggles[wiggleStep].z), Const.rotateSpeed);
             }
             else
             {
-                counter++;
+                wiggleStep++;
             }
         }
         else

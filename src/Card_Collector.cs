@@ -169,7 +169,7 @@ public class Card_Collector : MonoBehaviour
     /// Same as fCollect but lets the caller choose whether undo is allowed, always ends the combo
     /// on a deck draw and keeps only W types.
     /// </summary>
-    public void fCollect(bool value)
+    public void fCollect(bool canCancel)
     {
         if (CD.type != CardType.Deck)
         {
@@ -193,7 +193,7 @@ public class Card_Collector : MonoBehaviour
             CD.type = CardType.N;
 
         CD.bonusType = BonusType.Null;
-        CardStorage.canCancel = value;
+        CardStorage.canCancel = canCancel;
         LevelCash.currentValue = CD.value;
         LevelCash.lastCollectedCard = CD.CARD_GOAWAY;
         CardStorage.cardsCollectedList.Add(CD);

@@ -10,7 +10,7 @@ using System;
 [AddComponentMenu("Scripts/Card/Card_GoAway")]
 public class Card_GoAway : MonoBehaviour {
   public CardData CD;
-  bool isGFTO;
+  bool isGTFO;
 
   bool isWild;
   //----------------------------------------------------------------------------
@@ -18,7 +18,7 @@ public class Card_GoAway : MonoBehaviour {
   float speed = 7;
   //----------------------------------------------------------------------------
   void Awake () {
-    isGFTO = false;
+    isGTFO = false;
 
     // Base speed is read once here; every mode multiplies this cached value, so repeated calls
     // never compound CD.speed.
@@ -56,13 +56,13 @@ public class Card_GoAway : MonoBehaviour {
     enabled = true;
   }
   //----------------------------------------------------------------------------
-  public void fCollectedWild (int num) {
+  public void fCollectedWild (int slot) {
     CD.rotation = new Vector3(0, 0, 0);
     CD.finishRotation = new Vector3(0, 0, 0);
 
     // Wild slot i is shifted 0.4 right and 0.5 nearer per index, e.g. slot 2 lands at x + 0.8, z -
     // 1.
-    CD.finishPosition = new Vector3(Const.wildPosition.x + 0.4f * num, Const.wildPosition.y, Const.wildPosition.z - 0.5f * num);
+    CD.finishPosition = new Vector3(Const.wildPosition.x + 0.4f * slot, Const.wildPosition.y, Const.wildPosition.z - 0.5f * slot);
     CD.speed = speed * 3;
 
     CD.position = new Vector3(CD.position.x, CD.position.y, CD.finishPosition.z);
@@ -81,7 +81,7 @@ public class Card_GoAway : MonoBehaviour {
   }
   //----------------------------------------------------------------------------
   public void fGTFO () {
-    isGFTO = true;
+    isGTFO = true;
     // Sends the card off screen at a very high speed, so in practice it arrives within one step.
     CD.finishPosition = new Vector3(-20, 0, 20);
     CD.speed = speed * 555;
@@ -112,8 +112,8 @@ public class Card_GoAway : MonoBehaviour {
         isWild = false;
         AudioManager.fPlaySound(AudioKey.sound41);
       }
-      if (isGFTO) {
-        isGFTO = false;
+      if (isGTFO) {
+        isGTFO = false;
         CD.CARD_ANIMATION.fResetAnimation();
       }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 [AddComponentMenu("Scripts/Card/Card_Selector")]
 public class Card_Selector : MonoBehaviour {
   public CardData CD;
-  bool raycast;
+  bool needsUnlock;
   //----------------------------------------------------------------------------
   void Start () {
     // Wild cards already in cardsWildList skip the unlocked check; every other card needs
@@ -16,20 +16,20 @@ public class Card_Selector : MonoBehaviour {
       if (CardStorage.cardsWildList.Count > 0) {
         foreach (CardData item in CardStorage.cardsWildList) {
           if (CD == item) {
-            raycast = false;
+            needsUnlock = false;
             break;
           }
           else {
-            raycast = true;
+            needsUnlock = true;
           }
         }
       }
       else {
-        raycast = true;
+        needsUnlock = true;
       }
     }
     else {
-      raycast = true;
+      needsUnlock = true;
     }
   }
   //----------------------------------------------------------------------------
@@ -63,7 +63,7 @@ public class Card_Selector : MonoBehaviour {
       CD.onHover = true;
     }
 
-    if (raycast) {
+    if (needsUnlock) {
       if (CD.unlocked) {
         CD.onHover = true;
       }
