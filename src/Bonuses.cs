@@ -47,8 +47,7 @@ public class Bonuses : MonoBehaviour
         // With no eligible card, the counter still resets and no bonus is given.
         if (selectedCards.Count > 0)
         {
-            int selectedBonusIndex = UnityEngine.Random.Range(0, selectedCards.Count);
-            cashedCard = selectedCards[selectedBonusIndex];
+            cashedCard = selectedCards[UnityEngine.Random.Range(0, selectedCards.Count)];
             cashedCard.bonusType = BonusType.fGetRandom();
             // Each bonus card gets its own expiry timer, so an earlier card's bonus still runs out.
             cashedCards.Add(cashedCard);

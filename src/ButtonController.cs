@@ -7,10 +7,6 @@ public static class ButtonController
     /// </summary>
     public static bool fButtonDown(string key)
     {
-        bool result;
-
-        result = Input.GetKeyDown(key);
-
-        return result;
+        return Input.GetKeyDown(key);
     }
 }

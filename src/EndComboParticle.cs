@@ -12,15 +12,15 @@ public class EndComboParticle : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        double a = transform.localPosition.x;
-        double b = transform.localPosition.y;
+        double startX = transform.localPosition.x;
+        double startY = transform.localPosition.y;
 
-        double c = finishPosition.x;
-        double d = finishPosition.y;
+        double finishX = finishPosition.x;
+        double finishY = finishPosition.y;
 
         // Points the tail from the target back toward the start. atan2 gives an angle in degrees
         // in [-180, 180], and subtracting it from 360 flips it into the tail's rotation.
-        double angle = System.Math.Atan2(b - d, a - c) / System.Math.PI * 180.0;
+        double angle = System.Math.Atan2(startY - finishY, startX - finishX) / System.Math.PI * 180.0;
         angle = 360 - angle;
         tayle.transform.localEulerAngles = new Vector3((float)angle, 90, 90);
     }

@@ -81,17 +81,17 @@ public class Finish : MonoBehaviour
 
     public void fSaveAll()
     {
-        int counter = 0;
+        int cardsLeft = 0;
         for (int i = 0; i < CardStorage.cardsOnFieldList.Count; i++)
         {
             if(CardStorage.cardsOnFieldList[i].type != CardType.W)
-                counter++;
+                cardsLeft++;
         }
         // Wild cards do not count. Stars depend on the other cards left on the field: 0 left gives
         // 3 stars, 1–2 gives 2, 3–4 gives 1, and 5 or more gives 0.
-        maxStar = (counter <= 0) ? 3 :
-            (counter <= 2) ? 2 :
-            (counter <= 4) ? 1 : 0;
+        maxStar = (cardsLeft <= 0) ? 3 :
+            (cardsLeft <= 2) ? 2 :
+            (cardsLeft <= 4) ? 1 : 0;
 
         if (maxStar > 0)
         {
@@ -145,7 +145,7 @@ public class Finish : MonoBehaviour
         allMoney.text = Game.money + string.Empty;
 
         world.text = Localizator.fGetText("map_txt_pack0" + (GameSystems.fConvertPackToWorld(Game.packSelect) + 1) + "_name");
-        level.text = level.text = level.text = Localizator.fGetRegexText("finish_txt_header", "%s", Game.currentLevel + string.Empty);
+        level.text = Localizator.fGetRegexText("finish_txt_header", "%s", Game.currentLevel + string.Empty);
     }
     void fSaveShop()
     {

@@ -14,7 +14,7 @@ public class Heroes : MonoBehaviour
     /// knight and golem one free use before the cooldown starts.
     /// </summary>
     public static int golemActive = 1, knightActive = 1, dragonActive = 0;
-    public static int[] heroesCurrentTimeout = new int[5];
+    public static int[] heroesCurrentTimeout = new int[Const.heroCount];
     static int[] heroesTimeout = new int[] { 20, 15, 25, 28, 30 };
     
     public GameObject[] heroes;
@@ -35,7 +35,7 @@ public class Heroes : MonoBehaviour
     /// </summary>
     public void fHeroDecrement()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Const.heroCount; i++)
         {
             if (heroesCurrentTimeout[i] > 0)
                 heroesCurrentTimeout[i] -= 1;
@@ -53,7 +53,7 @@ public class Heroes : MonoBehaviour
     }
     void fSetHeroActive()
     {
-        for(int i = 0; i < 5; i++)
+        for(int i = 0; i < Const.heroCount; i++)
         {
             heroes[i].SetActive(fHeroActive(i));
         }
@@ -319,7 +319,7 @@ public class Heroes : MonoBehaviour
 
     IEnumerator fCreateRocks()
     {
-        List<CardData> temp = new List<CardData>();
+        List<CardData> rockTargets = new List<CardData>();
         for (int i = 0; i < CardStorage.cardsOnFieldList.Count; i++)
         {
             // The rocks go after active, non-wild cards, one per card in random order, 35 ms
@@ -327,15 +327,15 @@ public class Heroes : MonoBehaviour
             if (!CardStorage.cardsOnFieldList[i].active || CardStorage.cardsOnFieldList[i].type == CardType.W)
                 continue;
 
-            temp.Add(CardStorage.cardsOnFieldList[i]);
+            rockTargets.Add(CardStorage.cardsOnFieldList[i]);
         }
 
-        int[] randoms = Array.GetRandomNumbersArray(0, temp.Count);
+        int[] randoms = Array.GetRandomNumbersArray(0, rockTargets.Count);
         for (int i = 0; i < randoms.Length; i++)
         {
             GameObject GO = Instantiate(rockPrefab);
             GO.transform.SetParent(rockParent.transform);
-            GO.GetComponent<Rock>().CD = temp[randoms[i]];
+            GO.GetComponent<Rock>().CD = rockTargets[randoms[i]];
             yield return new WaitForSeconds(0.035f);
         }
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LevelCash
 {
-    public static int currentValue = 0, chanceGetNeededCard = 1000, wildCount;
+    public static int currentValue = 0, chanceGetNeededCard = 1000, wildSlot;
     public static int[] wildValues = new int[4];
     public static Card_GoAway lastCollectedCard;
     public static bool fValueCorrect(int value)
@@ -33,7 +33,7 @@ public class LevelCash
     }
     public static int fGetNeededValue()
     {
-        List<int> objs = new List<int>();
+        List<int> targetValues = new List<int>();
         for (int i = 0; i < CardStorage.cardsOnFieldList.Count; i++)
         {
             if (!CardStorage.cardsOnFieldList[i].unlocked)
@@ -42,11 +42,11 @@ public class LevelCash
             // Only unlocked cards that are not C or W types are picked as targets. If none are
             // left, a random value is dealt.
             if (CardStorage.cardsOnFieldList[i].type != CardType.C && CardStorage.cardsOnFieldList[i].type != CardType.W)
-                objs.Add(CardStorage.cardsOnFieldList[i].value);
+                targetValues.Add(CardStorage.cardsOnFieldList[i].value);
         }
 
-        if (objs.Count > 0)
-            return fGetModifyValue(objs[Random.Range(0, objs.Count)], (Random.Range(0, 1000) < 500) ? 1 : -1);
+        if (targetValues.Count > 0)
+            return fGetModifyValue(targetValues[Random.Range(0, targetValues.Count)], (Random.Range(0, 1000) < 500) ? 1 : -1);
         return Randomizer.fGetRandomCardValue();
     }
 
@@ -56,13 +56,13 @@ public class LevelCash
             return;
 
         // Places a joker in the first empty slot, where 0 means empty, and records that slot index
-        // in wildCount.
+        // in wildSlot.
         for (int i = 0; i < wildValues.Length; i++)
         {
             if (wildValues[i] == 0)
             {
                 wildValues[i] = Const.jokerValue;
-                wildCount = i;
+                wildSlot = i;
                 break;
             }
         }

@@ -14,13 +14,13 @@ public class LevelCoin : MonoBehaviour
     void Start()
     {
         AudioManager.fPlaySound(AudioKey.sound43);
-        double a = transform.localPosition.x;
-        double b = transform.localPosition.y;
+        double startX = transform.localPosition.x;
+        double startY = transform.localPosition.y;
 
-        double c = finishPosition.x;
-        double d = finishPosition.y;
+        double finishX = finishPosition.x;
+        double finishY = finishPosition.y;
 
-        double angle = System.Math.Atan2(b - d, a - c) / System.Math.PI * 180.0;
+        double angle = System.Math.Atan2(startY - finishY, startX - finishX) / System.Math.PI * 180.0;
         angle = 360 - angle;
         tayle.transform.localEulerAngles = new Vector3((float)angle, 90, 90);
     }

@@ -132,10 +132,10 @@ public class StoreController : MonoBehaviour
             {
                 return;
             }
-            // The joker is added first, so wildCount already points at the new joker when the card
+            // The joker is added first, so wildSlot already points at the new joker when the card
             // is created.
             LevelCash.fAddWild();
-            CC.fCreateWild(LevelCash.wildValues[LevelCash.wildCount], LevelCash.wildCount);
+            CC.fCreateWild(LevelCash.wildValues[LevelCash.wildSlot], LevelCash.wildSlot);
         }
         else
         {
