@@ -22,33 +22,33 @@ public static class Exeptions
         return fLog(Logs.logNotFound, key, message);
     }
 
-    public static string fLevelNotFound(int[] pl)
+    public static string fLevelNotFound(int[] packLevel)
     {
-        // Expects pl to have at least two entries.
-        string key = warning + "Level '" + "{" + pl[0] + "," + pl[1] + "}" + "' not found. Selected level will be set to {0,0}";
-        return fLog(Logs.levelNotFound, key, warning);
+        // Expects packLevel to have at least two entries.
+        string text = warning + "Level '" + "{" + packLevel[0] + "," + packLevel[1] + "}" + "' not found. Selected level will be set to {0,0}";
+        return fLog(Logs.levelNotFound, text, warning);
     }
 
 
-    private static string fLog(string logName, string key, string type)
+    private static string fLog(string logName, string text, string type)
     {
         // The type must be one of the three constants; any other string logs nothing and only
         // returns.
         switch(type)
         {
             case message:
-                Debug.Log(key);
+                Debug.Log(text);
                 break;
 
             case warning:
-                Debug.LogWarning(key);
+                Debug.LogWarning(text);
                 break;
 
             case exeption:
-                Debug.LogError(key);
+                Debug.LogError(text);
                 break;
         }
 
-        return key;
+        return text;
     }
 }

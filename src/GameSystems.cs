@@ -18,16 +18,16 @@ public class GameSystems : Game
         return fGetAllStars(0, packAmount);
     }
 
-    public static int fGetAllStars(int current)
+    public static int fGetAllStars(int pack)
     {
         int starValue = 0;
 
         for (int level = 0; level < levelsInPack; level++)
         {
             // Negative star values are skipped, so they never lower the total.
-            if (levelStars[current, level] >= 0)
+            if (levelStars[pack, level] >= 0)
             {
-                starValue += levelStars[current, level];
+                starValue += levelStars[pack, level];
             }
         }
 
@@ -100,8 +100,7 @@ public class GameSystems : Game
         int[] value = new int[2];
 
         int nextPack = pack;
-        // lvl is also changed, but it is a local copy, so the caller's value is not affected.
-        int nextLvl = lvl += 1;
+        int nextLvl = lvl + 1;
 
         // Rolls over to level 0 of the next pack; the result can be packAmount, one past the end,
         // which callers have to check.
@@ -135,8 +134,7 @@ public class GameSystems : Game
 
     public static void fOpenNextLevel(int pack, int level)
     {
-        int[] nextLvl;
-        nextLvl = fGetNextLevel(pack, level);
+        int[] nextLvl = fGetNextLevel(pack, level);
 
         if (nextLvl[0] >= packAmount)
         { 
@@ -184,7 +182,7 @@ public class GameSystems : Game
 
     public static bool fCanOpenNextWorld()
     {
-        int st = 0;
+        int starredLevels = 0;
 
         int nextWorld = fConvertPackToWorld(packSelect + 1);
 
@@ -214,12 +212,12 @@ public class GameSystems : Game
             {
                 if (levelStars[pack, lvl] >= 1)
                 {
-                    st++; 
+                    starredLevels++; 
                 }
             }
         }
 
-        if (st >= packsInWorld * levelsInPack - 2)
+        if (starredLevels >= packsInWorld * levelsInPack - 2)
         {
             return true;
         }
@@ -227,12 +225,12 @@ public class GameSystems : Game
         return false;
     }
 
-    public static bool fCanOpenNextWorld(int value)
+    public static bool fCanOpenNextWorld(int nextPack)
     {
-        int st = 0;
+        int starredLevels = 0;
 
         // Same check as above, for the pack given rather than for packSelect + 1.
-        int nextWorld = fConvertPackToWorld(value);
+        int nextWorld = fConvertPackToWorld(nextPack);
 
         if (nextWorld == fConvertPackToWorld(fGetMaxOpenLevel()[0]))
         {
@@ -257,12 +255,12 @@ public class GameSystems : Game
             {
                 if (levelStars[pack, lvl] >= 1)
                 {
-                    st++;
+                    starredLevels++;
                 }
             }
         }
 
-        if (st >= packsInWorld * levelsInPack - 2)
+        if (starredLevels >= packsInWorld * levelsInPack - 2)
         {
             return true;
         }
@@ -279,9 +277,9 @@ public class GameSystems : Game
     {
         int dialogIndex = 0;
 
-        foreach (int pack in dialoguesPack)
+        foreach (int level in dialoguesPack)
         {
-            if(currentLevel == pack && !dialogues[dialogIndex])
+            if(currentLevel == level && !dialogues[dialogIndex])
             {
                 return true;
             }
@@ -296,13 +294,13 @@ public class GameSystems : Game
     {
         int dialogIndex = 0;
 
-        foreach (int pack in dialoguesPack)
+        foreach (int level in dialoguesPack)
         {
-            if (currentLevel == pack && !dialogues[dialogIndex])
+            if (currentLevel == level && !dialogues[dialogIndex])
             {
                 // Only dialogues fixed at global levels 1, 33, 65, 97 and 129 count as in-level
                 // ones.
-                if (pack == 1 || pack == 33 || pack == 65 || pack == 97 || pack == 129)
+                if (level == 1 || level == 33 || level == 65 || level == 97 || level == 129)
                 {
                     return true;
                 }
@@ -322,9 +320,9 @@ public class GameSystems : Game
     {
         int dialogIndex = 0;
 
-        foreach (int pack in dialoguesPack)
+        foreach (int level in dialoguesPack)
         {
-            if (currentLevel == pack)
+            if (currentLevel == level)
             {
                 return dialogIndex;
             }
@@ -337,18 +335,14 @@ public class GameSystems : Game
 
     public static bool fMinigameTime()
     {
-        int dialogIndex = 0;
-
         // Played state is not checked here, unlike dialogues and hidden levels, so this returns
         // true on each visit.
-        foreach (int pack in minigamePack)
+        foreach (int level in minigamePack)
         {
-            if (currentLevel == pack)
+            if (currentLevel == level)
             {
                 return true;
             }
-
-            dialogIndex++;
         }
 
         return false;
@@ -356,16 +350,16 @@ public class GameSystems : Game
 
     public static bool fHiddenTime()
     {
-        int dialogIndex = 0;
+        int hiddenIndex = 0;
 
-        foreach (int pack in hiddenPack)
+        foreach (int level in hiddenPack)
         {
-            if (currentLevel == pack && !hidden[dialogIndex])
+            if (currentLevel == level && !hidden[hiddenIndex])
             {
                 return true;
             }
 
-            dialogIndex++;
+            hiddenIndex++;
         }
 
         return false;

@@ -38,7 +38,7 @@ public class HiddenController : MonoBehaviour
     public bool finish;
     bool lockScreen, hint, veiw;
     string curentIndex = string.Empty;
-    float offset = 0.028f;
+    float hintFillRate = 0.028f;
 
     private void Awake()
     {
@@ -107,19 +107,19 @@ public class HiddenController : MonoBehaviour
         {
             return;
         }
-        // After a hint is used, the meter drains 20 times faster than it refills; with offset
+        // After a hint is used, the meter drains 20 times faster than it refills; with hintFillRate
         // 0.028, a drain takes about 1.8 s and a refill about 36 s.
         if (!hint && (hintProgressSmall.fillAmount > 0|| hintProgressLarge.fillAmount > 0))
         {
-            hintProgressSmall.fillAmount -= Time.deltaTime * offset*20;
-            hintProgressLarge.fillAmount -= Time.deltaTime * offset*20;
+            hintProgressSmall.fillAmount -= Time.deltaTime * hintFillRate*20;
+            hintProgressLarge.fillAmount -= Time.deltaTime * hintFillRate*20;
         }
         else
         if(veiw)
         {
             hint = true;
-            hintProgressSmall.fillAmount += Time.deltaTime * offset;
-            hintProgressLarge.fillAmount += Time.deltaTime * offset;
+            hintProgressSmall.fillAmount += Time.deltaTime * hintFillRate;
+            hintProgressLarge.fillAmount += Time.deltaTime * hintFillRate;
         }
         // A full meter turns off this controller, which stops the meter and Escape handling until
         // fHint turns it back on.
