@@ -69,9 +69,9 @@ public class ProfilerConstants
     protected const string settings_Help_AttributeName = "도움";
     // Setting flipping card chance node attribute node attribute
     protected const string settings_Chance_AttributeName = "기회를놓치다";
-    // Setting back side of the card node attribute
-    protected const string settings_Face_AttributeName = "카드얼굴";
     // Setting front side of the card node attribute
+    protected const string settings_Face_AttributeName = "카드얼굴";
+    // Setting back side of the card node attribute
     protected const string settings_Back_AttributeName = "카드뒷면";
     #endregion
 

@@ -198,18 +198,16 @@ public class ProfilerCreator : ProfilerData
     /// <param name="player"></param>
 	private static void fCreateTrophies(XmlNode player)
 	{
-		// The child element names repeat the constant values as literals, so both must be changed
-		// together.
 		XmlNode main = player.AppendChild(doc.CreateElement(trophies_NodeName));
-		XmlElement trophies_Count_NodeName = (XmlElement)main.AppendChild(doc.CreateElement("카운트"));
-		XmlElement shoved = (XmlElement)main.AppendChild(doc.CreateElement("보여주었다"));
+		XmlElement counts = (XmlElement)main.AppendChild(doc.CreateElement(trophies_Count_NodeName));
+		XmlElement shown = (XmlElement)main.AppendChild(doc.CreateElement(trophies_Showed_NodeName));
 
 		// Each trophy gets a counter starting at zero and a shown flag starting at FALSE, both
 		// keyed by the same index.
 		for (int i = 0; i < TrophiesController.trophies.Length; i++)
 		{
-			trophies_Count_NodeName.SetAttribute("트로피" + i, Encrypter.fEncrypt("0"));
-			shoved.SetAttribute("트로피" + i, Encrypter.fEncrypt("FALSE"));
+			counts.SetAttribute(trophies_AttributeName + i, Encrypter.fEncrypt("0"));
+			shown.SetAttribute(trophies_AttributeName + i, Encrypter.fEncrypt("FALSE"));
 		}
 	}
 

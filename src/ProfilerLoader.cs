@@ -32,7 +32,7 @@ public class ProfilerLoader : ProfilerData
 
         // An empty or undecryptable attribute makes Convert throw, and nothing here catches it, so
         // one bad value aborts the rest of the load.
-        Game.money = Convert.ToInt32(Decrypter.fDecrypt(shop.GetAttribute("돈")));
+        Game.money = Convert.ToInt32(Decrypter.fDecrypt(shop.GetAttribute(shop_Money_AttributeName)));
         Game.activeItem = Convert.ToBoolean(Decrypter.fDecrypt(shop.GetAttribute(shop_Active_Item_AttributeName)));
         Game.lifes = Convert.ToInt32(Decrypter.fDecrypt(shop.GetAttribute(shop_Lifes_AttributeName)));
         Game.newLifeDate = new DateTime(Convert.ToInt64(Decrypter.fDecrypt(shop.GetAttribute(shop_NewLife_AttributeName))));
@@ -77,23 +77,23 @@ public class ProfilerLoader : ProfilerData
     /// <summary> Метод загружает данные о открытенных коллекционных объектах для выбранного профиля</summary>
     private static void fLoadBeans()
     {
-        XmlElement xmlBeans = (XmlElement)ProfilerSystems.fGetNodeOfElement("콩");
+        XmlElement xmlBeans = (XmlElement)ProfilerSystems.fGetNodeOfElement(beans_NodeName);
         for (int i = 0; i < Game.beansOpen.Length; i++)
-            Game.beansOpen[i] = Convert.ToBoolean(Decrypter.fDecrypt(xmlBeans.GetAttribute("콩" + i)));
+            Game.beansOpen[i] = Convert.ToBoolean(Decrypter.fDecrypt(xmlBeans.GetAttribute(beans_AttributName + i)));
     }
     /// <summary> Метод загружает данные о открытенных диалогах для выбранного профиля</summary>
     private static void fLoadDialogues()
     {
-        XmlElement dialogues = (XmlElement)ProfilerSystems.fGetNodeOfElement("대화");
+        XmlElement dialogues = (XmlElement)ProfilerSystems.fGetNodeOfElement(dialogues_NodeName);
         for (int i = 0; i < Game.dialogues.Length; i++)
-            Game.dialogues[i] = Convert.ToBoolean(Decrypter.fDecrypt(dialogues.GetAttribute("대화" + i)));
+            Game.dialogues[i] = Convert.ToBoolean(Decrypter.fDecrypt(dialogues.GetAttribute(dialogues_AttributeName + i)));
     }
     /// <summary>Метод загружает данные о выполненных заданиях в игре "Поиск предметов на сцене" для выбранного профиля</summary>
     private static void fLoadHidden()
     {
-        XmlElement hidden = (XmlElement)ProfilerSystems.fGetNodeOfElement("숨겨진");
+        XmlElement hidden = (XmlElement)ProfilerSystems.fGetNodeOfElement(hidden_NodeName);
         for (int i = 0; i < Game.hidden.Length; i++)
-            Game.hidden[i] = Convert.ToBoolean(Decrypter.fDecrypt(hidden.GetAttribute("숨겨진" + i)));
+            Game.hidden[i] = Convert.ToBoolean(Decrypter.fDecrypt(hidden.GetAttribute(hidden_AttributeName + i)));
     }
 
     /// <summary> Метод загружает данные о показе и количестве трофеев для выбранного профиля</summary>
@@ -101,14 +101,13 @@ public class ProfilerLoader : ProfilerData
     {
         // Indexing by name returns null when the trophy section or its child is missing, unlike
         // fGetNodeOfElement, which would create it.
-        XmlElement xmlTrophiesAmount = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Count_NodeName];
-        XmlElement xmlTrophiesShowed = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Showed_NodeName];
-        XmlElement xmlHints = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Hints_NodeName];
+        XmlElement xmlTrophiesAmount = ProfilerSystems.fGetNodeOfSelectProfile()[trophies_NodeName][trophies_Count_NodeName];
+        XmlElement xmlTrophiesShowed = ProfilerSystems.fGetNodeOfSelectProfile()[trophies_NodeName][trophies_Showed_NodeName];
         for (int i = 0; i < TrophiesController.trophies.Length; i++)
         {
             // Amounts and shown flags share attribute names and differ only by parent node.
-            TrophiesController.trophies[i].amount = Convert.ToInt32(Decrypter.fDecrypt(xmlTrophiesAmount.GetAttribute("트로피" + i)));
-            TrophiesController.trophies[i].showed = Convert.ToBoolean(Decrypter.fDecrypt(xmlTrophiesShowed.GetAttribute("트로피" + i)));
+            TrophiesController.trophies[i].amount = Convert.ToInt32(Decrypter.fDecrypt(xmlTrophiesAmount.GetAttribute(trophies_AttributeName + i)));
+            TrophiesController.trophies[i].showed = Convert.ToBoolean(Decrypter.fDecrypt(xmlTrophiesShowed.GetAttribute(trophies_AttributeName + i)));
         }
     }
     /// <summary> Метод загружает данные о открытых уровнях и их статусах для выбранного профиля</summary>
@@ -126,15 +125,15 @@ public class ProfilerLoader : ProfilerData
 
         // iWild counts levels across packs, so with 3 packs of 10 levels the third level of pack 1
         // maps to slot 12.
-        for (int packCount = 0, iWild = 0; packCount < Game.packAmount; packCount++)
-            for (int levelCount = 0; levelCount < Game.levelsInPack; levelCount++, iWild++)
+        for (int pack = 0, iWild = 0; pack < Game.packAmount; pack++)
+            for (int level = 0; level < Game.levelsInPack; level++, iWild++)
             {
-                xmlLevel = xmlLevelAttributes["팩" + packCount + "_수평" + levelCount];
-                Game.levelOpen[packCount, levelCount] = Convert.ToBoolean(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_Status_AttributeName)));
-                Game.levelStars[packCount, levelCount] = Convert.ToInt32(Decrypter.fDecrypt(xmlLevel.GetAttribute("별")));
+                xmlLevel = xmlLevelAttributes["팩" + pack + "_수평" + level];
+                Game.levelOpen[pack, level] = Convert.ToBoolean(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_Status_AttributeName)));
+                Game.levelStars[pack, level] = Convert.ToInt32(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_Stars_AttributeName)));
                 // levelPlayOpen has one slot per pack, yet it is read once per level, so the last
                 // level of each pack wins.
-                Game.levelPlayOpen[packCount] = Convert.ToBoolean(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_PlayOpen_AttributeName)));
+                Game.levelPlayOpen[pack] = Convert.ToBoolean(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_PlayOpen_AttributeName)));
                 Game.wildCardGot[iWild] = Convert.ToBoolean(Decrypter.fDecrypt(xmlLevel.GetAttribute(levels_Wild_Card_Got_AttributeName)));
             }
     }

@@ -50,7 +50,7 @@ public class ProfilerPreload : ProfilerData
 
         // Clears any half-loaded document so the template is built from scratch.
         fRefresh();
-        XmlElement root = doc.CreateElement("플레이어");
+        XmlElement root = doc.CreateElement(generalNodeName);
         root.SetAttribute(selectPlayer_AttributeName, string.Empty);
         doc.AppendChild(root);
 

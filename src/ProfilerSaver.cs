@@ -40,7 +40,7 @@ public class ProfilerSaver : ProfilerData
     public static void fSaveShop()
     {
         var shop = (XmlElement)ProfilerSystems.fGetNodeOfElement(shop_NodeName);
-        shop.SetAttribute("돈", Encrypter.fEncrypt(Game.money + string.Empty));
+        shop.SetAttribute(shop_Money_AttributeName, Encrypter.fEncrypt(Game.money + string.Empty));
         shop.SetAttribute(shop_Active_Item_AttributeName, Encrypter.fEncrypt(Game.activeItem + string.Empty));
         shop.SetAttribute(shop_Lifes_AttributeName, Encrypter.fEncrypt(Game.lifes + string.Empty));
         shop.SetAttribute(shop_NewLife_AttributeName, Encrypter.fEncrypt(Game.newLifeDate.Ticks + string.Empty));
@@ -72,35 +72,34 @@ public class ProfilerSaver : ProfilerData
     /// <summary> Метод сохраняет данные о открытенных коллекционных объектах для выбранного профиля</summary>
     public static void fSaveBeans()
     {
-        XmlElement xmlBeans = (XmlElement)ProfilerSystems.fGetNodeOfElement("콩");
+        XmlElement xmlBeans = (XmlElement)ProfilerSystems.fGetNodeOfElement(beans_NodeName);
         for (int i = 0; i < Game.beansOpen.Length; i++)
-            xmlBeans.SetAttribute("콩" + i, Encrypter.fEncrypt(Game.beansOpen[i] + string.Empty));
+            xmlBeans.SetAttribute(beans_AttributName + i, Encrypter.fEncrypt(Game.beansOpen[i] + string.Empty));
     }
     /// <summary> Метод сохраняет данные о открытенных диалогах для выбранного профиля</summary>
     public static void fSaveDialogues()
     {
-        XmlElement dialogues = (XmlElement)ProfilerSystems.fGetNodeOfElement("대화");
+        XmlElement dialogues = (XmlElement)ProfilerSystems.fGetNodeOfElement(dialogues_NodeName);
         for (int i = 0; i < Game.dialogues.Length; i++)
-            dialogues.SetAttribute("대화" + i, Encrypter.fEncrypt(Game.dialogues[i] + string.Empty));
+            dialogues.SetAttribute(dialogues_AttributeName + i, Encrypter.fEncrypt(Game.dialogues[i] + string.Empty));
     }
     /// <summary>Метод сохраняет данные о выполненных заданиях в игре "Поиск предметов на сцене" для выбранного профиля</summary>
     public static void fSaveHidden()
     {
-        XmlElement hidden = (XmlElement)ProfilerSystems.fGetNodeOfElement("숨겨진");
+        XmlElement hidden = (XmlElement)ProfilerSystems.fGetNodeOfElement(hidden_NodeName);
         for (int i = 0; i < Game.hidden.Length; i++)
-            hidden.SetAttribute("숨겨진" + i, Encrypter.fEncrypt(Game.hidden[i] + string.Empty));
+            hidden.SetAttribute(hidden_AttributeName + i, Encrypter.fEncrypt(Game.hidden[i] + string.Empty));
     }
     /// <summary> Метод сохраняет данные о показе и количестве трофеев для выбранного профиля</summary>
     public static void fSaveTrophies()
     {
-        XmlElement xmlTrophiesAmount = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Count_NodeName];
-        XmlElement xmlTrophiesShowed = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Showed_NodeName];
-        XmlElement xmlHints = (XmlElement)ProfilerSystems.fGetNodeOfSelectProfile()["트로피"][trophies_Hints_NodeName];
+        XmlElement xmlTrophiesAmount = ProfilerSystems.fGetNodeOfSelectProfile()[trophies_NodeName][trophies_Count_NodeName];
+        XmlElement xmlTrophiesShowed = ProfilerSystems.fGetNodeOfSelectProfile()[trophies_NodeName][trophies_Showed_NodeName];
 
         for (int i = 0; i < TrophiesController.trophies.Length; i++)
         {
-            xmlTrophiesAmount.SetAttribute("트로피" + i, Encrypter.fEncrypt(TrophiesController.trophies[i].amount + string.Empty));
-            xmlTrophiesShowed.SetAttribute("트로피" + i, Encrypter.fEncrypt(TrophiesController.trophies[i].showed + string.Empty));
+            xmlTrophiesAmount.SetAttribute(trophies_AttributeName + i, Encrypter.fEncrypt(TrophiesController.trophies[i].amount + string.Empty));
+            xmlTrophiesShowed.SetAttribute(trophies_AttributeName + i, Encrypter.fEncrypt(TrophiesController.trophies[i].showed + string.Empty));
         }
     }
     /// <summary> Метод сохраняет данные о открытых уровнях и их статусах для выбранного профиля</summary>
@@ -113,14 +112,14 @@ public class ProfilerSaver : ProfilerData
         xmlLevel.SetAttribute(levels_packSelect, Encrypter.fEncrypt(Game.packSelect + string.Empty));
         for (int i = 0; i < 4; i++)
             xmlLevel.SetAttribute(ProfilerConstants.levels_wildCard_AttributeName[i], LevelCash.wildValues[i] + string.Empty);
-        for (int packCount = 0, iWild = 0; packCount < Game.packAmount; packCount++)
-            for (int levelCount = 0; levelCount < Game.levelsInPack; levelCount++, iWild++)
+        for (int pack = 0, iWild = 0; pack < Game.packAmount; pack++)
+            for (int level = 0; level < Game.levelsInPack; level++, iWild++)
             {
-                xmlLevel = xmlLevelAttributes["팩" + packCount + "_수평" + levelCount];
-                xmlLevel.SetAttribute(levels_Status_AttributeName, Encrypter.fEncrypt(Game.levelOpen[packCount, levelCount] + string.Empty));
-                xmlLevel.SetAttribute("별", Encrypter.fEncrypt(Game.levelStars[packCount, levelCount] + string.Empty));
+                xmlLevel = xmlLevelAttributes["팩" + pack + "_수평" + level];
+                xmlLevel.SetAttribute(levels_Status_AttributeName, Encrypter.fEncrypt(Game.levelOpen[pack, level] + string.Empty));
+                xmlLevel.SetAttribute(levels_Stars_AttributeName, Encrypter.fEncrypt(Game.levelStars[pack, level] + string.Empty));
                 // Pack-level flag, written again into every level of the pack.
-                xmlLevel.SetAttribute(levels_PlayOpen_AttributeName, Encrypter.fEncrypt(Game.levelPlayOpen[packCount] + string.Empty));
+                xmlLevel.SetAttribute(levels_PlayOpen_AttributeName, Encrypter.fEncrypt(Game.levelPlayOpen[pack] + string.Empty));
                 xmlLevel.SetAttribute(levels_Wild_Card_Got_AttributeName, Encrypter.fEncrypt(Game.wildCardGot[iWild] + string.Empty));
             }
     }    
@@ -128,8 +127,7 @@ public class ProfilerSaver : ProfilerData
     public static void fSaveWilds()
     {
         // Indexing by name yields null if the levels section does not exist yet.
-        XmlNode xmlLevelAttributes = ProfilerSystems.fGetNodeOfSelectProfile()[levels_NodeName];
-        XmlElement xmlLevel = (XmlElement)xmlLevelAttributes;
+        XmlElement xmlLevel = ProfilerSystems.fGetNodeOfSelectProfile()[levels_NodeName];
 
         for (int i = 0; i < 4; i++)
             xmlLevel.SetAttribute(ProfilerConstants.levels_wildCard_AttributeName[i], LevelCash.wildValues[i].ToString() + string.Empty);
