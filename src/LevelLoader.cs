@@ -43,7 +43,7 @@ public class LevelLoader : MonoBehaviour {
         // reads entry 0; the stored value is scaled by ten.
         LevelCash.chanceGetNeededCard = Game.levelsChanceGetNeededCard[Game.currentLevel - 1] * 10;
         fSpawnCard();
-        levelLabel.SetText(Localizator.fGetRegexText("goal_txt_header", "%s", "" + Convert.ToString(Game.currentLevel)));
+        levelLabel.SetText(Localizator.fGetRegexText("goal_txt_header", "%s", Convert.ToString(Game.currentLevel)));
 
         // Worlds 0 to 4 each have their own start sound; any other world plays nothing.
         switch (GameSystems.fConvertPackToWorld(Game.packSelect))
@@ -91,30 +91,30 @@ public class LevelLoader : MonoBehaviour {
     {
         // Every child of the root element is one field card, and the counter counts them in the
         // same pass.
-        XmlNodeList rootNode = doc.FirstChild.ChildNodes;
-        foreach (XmlNode xml in rootNode)
+        XmlNodeList cardNodes = doc.FirstChild.ChildNodes;
+        foreach (XmlNode cardNode in cardNodes)
         {
             cardsOnFieldListCount++;
-            CC.fCreateFromXml(xml, false);
+            CC.fCreateFromXml(cardNode, false);
         }
-        bool unlock = false;
-        int hIndex = -999;
+        bool heroFound = false;
+        int heroIndex = -999;
 
         // If several hero entries share this level, the last match wins.
         for (int i = 0; i < HC.data.Length; i++)
         {
             if (Game.currentLevel == HC.data[i].level)
             {
-                unlock = true;
-                hIndex = i;
+                heroFound = true;
+                heroIndex = i;
             }
         }
 
         // When a hero belongs to this level but is not yet open, the fly-in is not started here
         // and waits for fStartAfterAnimation.
-        if (unlock && hIndex >= 0)
+        if (heroFound && heroIndex >= 0)
         {
-            if (Game.heroOpen[hIndex])
+            if (Game.heroOpen[heroIndex])
             {
                 StartCoroutine(fGTSCards());
             }

@@ -24,13 +24,13 @@ public class Map_LevelState : MonoBehaviour ,IPointerDownHandler, IPointerUpHand
     {
         // State is re-read every time the button is enabled, so a change of pack refreshes it.
         open = Game.levelOpen[Game.packSelect, level];
-        var s = Game.levelStars[Game.packSelect, level];
+        var stars = Game.levelStars[Game.packSelect, level];
         currentImage.sprite = open == false ? MAPDATA.levelClose : MAPDATA.levelOpen;
         for (int i = 0; i < 3; i++)
         {
             // Shows as many stars as were earned, up to three; for example 2 stars lights the
             // first two.
-            starSprite[i].enabled = s > i ? true : false;
+            starSprite[i].enabled = stars > i;
         }
     }
 

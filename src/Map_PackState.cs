@@ -62,12 +62,12 @@ public class Map_PackState : MonoBehaviour ,IPointerDownHandler, IPointerUpHandl
         // Every fourth pack shows three fewer as its maximum, and its count is capped there.
         if ((pack + 1) % 4 == 0)
         {
-            var x = GameSystems.fGetAllStars(pack);
-            if (x > Game.maxStars - 3)
+            var stars = GameSystems.fGetAllStars(pack);
+            if (stars > Game.maxStars - 3)
             {
-                x = Game.maxStars - 3;
+                stars = Game.maxStars - 3;
             }
-            starCount.text = open == true ? x.ToString() : string.Empty;
+            starCount.text = open == true ? stars.ToString() : string.Empty;
             maxStarsCount.text = open == true ? (Game.maxStars -3).ToString() : string.Empty;
         }
         else

@@ -26,12 +26,11 @@ public class Map_PuzzleLevelState : MonoBehaviour , IPointerDownHandler, IPointe
     private void OnEnable()
     {
         open = Game.levelOpen[Game.packSelect, level];
-        var currentLevelStars = Game.levelStars[Game.packSelect, level];
         currentImage.sprite = open == false ? MAPDATA.levelClose : MAPDATA.levelOpen;
         if (open == true)
         {
             // Shows the question icon until the minigame is done, then the done icon instead.
-            buttonImageQuetion.SetActive(Game.minigames[GameSystems.fGetCurrentBack()] ? false : true);
+            buttonImageQuetion.SetActive(!Game.minigames[GameSystems.fGetCurrentBack()]);
             buttonImageDone.SetActive(Game.minigames[GameSystems.fGetCurrentBack()]);
         }
         else

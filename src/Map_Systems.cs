@@ -165,16 +165,16 @@ public class Map_Systems : MonoBehaviour
             return;
         }
 
-        int[] plevel = GameSystems.fGetMaxOpenLevel();
+        int[] maxOpenLevel = GameSystems.fGetMaxOpenLevel();
 
-        Game.packSelect = plevel[0];
-        Game.levelSelect = plevel[1];
+        Game.packSelect = maxOpenLevel[0];
+        Game.levelSelect = maxOpenLevel[1];
 
         // Packs 7, 15, 23, 31 and 39 get the search below when their last level is reached and
         // that background's minigame is already done.
-        if (plevel[0] == 7 || plevel[0] == 15 || plevel[0] == 23 || plevel[0] == 31 || plevel[0] == 39)
+        if (maxOpenLevel[0] == 7 || maxOpenLevel[0] == 15 || maxOpenLevel[0] == 23 || maxOpenLevel[0] == 31 || maxOpenLevel[0] == 39)
         {
-            if (plevel[1] == Game.levelsInPack - 1 && Game.minigames[GameSystems.fGetCurrentBack()])
+            if (maxOpenLevel[1] == Game.levelsInPack - 1 && Game.minigames[GameSystems.fGetCurrentBack()])
             {
                 for (int i = 0; i < Game.packAmount; i++)
                 {

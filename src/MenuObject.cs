@@ -3,14 +3,14 @@ using UnityEngine;
 public class MenuObject : MonoBehaviour
 {
     public HiddenController HC;
-    bool value;
+    bool menuOpen;
     /// <summary>
     /// Toggles a local flag, which can fall out of step when the menu is closed from somewhere
     /// else.
     /// </summary>
     private void OnMouseDown()
     {
-        value = !value;
-        HC.fMenu(value);
+        menuOpen = !menuOpen;
+        HC.fMenu(menuOpen);
     }
 }
