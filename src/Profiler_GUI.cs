@@ -147,9 +147,9 @@ public class Profiler_GUI : MonoBehaviour
     {
         // Cuts the text at the first banned character, dropping everything after it, not just that
         // symbol.
-        int bSymb = editNameField.text.IndexOfAny(banedSymbols);
-        if (bSymb >= 0)
-            editNameField.text = editNameField.text.Remove(bSymb);
+        int bannedIndex = editNameField.text.IndexOfAny(banedSymbols);
+        if (bannedIndex >= 0)
+            editNameField.text = editNameField.text.Remove(bannedIndex);
 
         // An empty name disables Ok without showing the name-taken message.
         if (ProfilerSystems.fIsExsistProfile(editNameField.text) || editNameField.text.Length < 1)

@@ -6,9 +6,7 @@ public class Randomizer {
   /// Random.Range with ints excludes the upper bound, so this returns 1 to 13.
   /// </summary>
   public static int fGetRandomCardValue () {
-    int value = Random.Range(1, 14);
-
-    return value;
+    return Random.Range(1, 14);
   }
   //----------------------------------------------------------------------------
   public static int fGetRandomWildValue () {

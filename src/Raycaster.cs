@@ -18,7 +18,7 @@ public class Raycaster {
 
         // Grid points are offset one card size either side in x and z, shifted by half the
         // absolute rotation; the direction is the card's up, flipped when down is true.
-        ray = new Ray(new Vector3(CD.position.x - Const.cardSize.x + (i * Const.cardSize.x) + (float)System.Math.Abs((double)CD.rotation.x / (double)2), CD.position.y, CD.position.z - (Const.cardSize.z) + (j * Const.cardSize.z) + (float)System.Math.Abs((double)CD.rotation.z / (double)2)), CD.currentTransform.up * (down ? -1 : 1));
+        ray = new Ray(new Vector3(CD.position.x - Const.cardSize.x + (i * Const.cardSize.x) + System.Math.Abs(CD.rotation.x / 2), CD.position.y, CD.position.z - (Const.cardSize.z) + (j * Const.cardSize.z) + System.Math.Abs(CD.rotation.z / 2)), CD.currentTransform.up * (down ? -1 : 1));
 
         // Rays reach at most 200 units; each ray records only its first hit.
         if (Physics.Raycast(ray, out hit, 200f)) {
@@ -50,8 +50,8 @@ public class Raycaster {
     return false;
   }
   //----------------------------------------------------------------------------
-  private static bool fEnterPoint (float p1, float p2, float p3) {
-    if (p3 >= p1 && p3 <= p2 || p3 <= p1 && p3 >= p2) {
+  private static bool fEnterPoint (float start, float end, float point) {
+    if (point >= start && point <= end || point <= start && point >= end) {
       return true;
     }
     return false;

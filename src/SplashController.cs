@@ -41,12 +41,12 @@ public class SplashController : MonoBehaviour
             int count = 0;
             for (int i = 0; i < splash.Length; i++)
             {
-                string way = Application.dataPath + "/../logo/" + (i + 1) + ".png";
-                string way2 = Application.dataPath + "/../logo/" + (i + 1) + ".jpg";
+                string pngPath = Application.dataPath + "/../logo/" + (i + 1) + ".png";
+                string jpgPath = Application.dataPath + "/../logo/" + (i + 1) + ".jpg";
                 // PNG is preferred over JPG for the same number; missing numbers are skipped.
-                string curWay = System.IO.File.Exists(way) ? way : System.IO.File.Exists(way2) ? way2 : string.Empty;
-                if (curWay == string.Empty) continue;
-                WWW www = new WWW("file:///" + curWay);
+                string logoPath = System.IO.File.Exists(pngPath) ? pngPath : System.IO.File.Exists(jpgPath) ? jpgPath : string.Empty;
+                if (logoPath == string.Empty) continue;
+                WWW www = new WWW("file:///" + logoPath);
                 yield return www;
                 // Loaded images fill the slots in order, and splashesCount becomes how many were found,
                 // so gaps in the file numbers are closed up.

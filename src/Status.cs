@@ -52,10 +52,10 @@ public static class Status
 
         // The root is taken as the first child, so the config must not begin with an XML
         // declaration or comment.
-        XmlElement el = (XmlElement)xmlDoc.FirstChild;
+        XmlElement root = (XmlElement)xmlDoc.FirstChild;
 
-        platform = el.GetAttribute("platform");
-        language = el.GetAttribute("language");
+        platform = root.GetAttribute("platform");
+        language = root.GetAttribute("language");
 
         switch (platform)
         {

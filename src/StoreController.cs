@@ -66,11 +66,11 @@ public class StoreController : MonoBehaviour
         ProfilerSaver.fSaveFile();
     }
 
-    public void fBuy(int s)
+    public void fBuy(int item)
     {
         // The joker only opens the confirmation; the charge happens in fBuyItem, through
         // selectItem.
-        if (s == Const.wildCardsShopeValue)
+        if (item == Const.wildCardsShopeValue)
         {
             if (!LevelCash.fCanAddWild())
             {
@@ -79,42 +79,42 @@ public class StoreController : MonoBehaviour
 
             confirmText.text = Localizator.fGetRegexText("items_txt_buy_1", "%s", Localizator.fGetText("items_txt_joker")) + Localizator.fGetRegexText("items_txt_buy_2", "%s", wildCard_prices.ToString());
             windowConfirm.SetActive(true);
-            selectItem = s;
+            selectItem = item;
             return;
         }
          
 
         // A bought item is never sold twice; a second press only toggles item 5.
-        if (Game.boughtShopItem[s])
+        if (Game.boughtShopItem[item])
         {
-            if (s == 5)
+            if (item == 5)
             {
                 if (!Game.activeItem)
                 {
-                    items[s].fActivate();
+                    items[item].fActivate();
                 }
                 else
                 {
-                    items[s].fDeactivate();
+                    items[item].fDeactivate();
                 }
             }
         }
-        else if (s < Game.heroOpen.Length && Game.heroOpen[s])
+        else if (item < Game.heroOpen.Length && Game.heroOpen[item])
         {
-            confirmText.text = Localizator.fGetRegexText("items_txt_buy_1", "%s", Localizator.fGetText("items_txt_hints0" + (s + 1).ToString())) + Localizator.fGetRegexText("items_txt_buy_2", "%s", items_prices[s].ToString());
+            confirmText.text = Localizator.fGetRegexText("items_txt_buy_1", "%s", Localizator.fGetText("items_txt_hints0" + (item + 1).ToString())) + Localizator.fGetRegexText("items_txt_buy_2", "%s", items_prices[item].ToString());
             windowConfirm.SetActive(true);
-            selectItem = s;
+            selectItem = item;
         }
-        else if (s >= Game.heroOpen.Length)
+        else if (item >= Game.heroOpen.Length)
         {
-            confirmText.text = Localizator.fGetRegexText("items_txt_buy_1", "%s", Localizator.fGetText("items_txt_hints0" + (s + 1).ToString())) + Localizator.fGetRegexText("items_txt_buy_2", "%s", items_prices[s].ToString());
+            confirmText.text = Localizator.fGetRegexText("items_txt_buy_1", "%s", Localizator.fGetText("items_txt_hints0" + (item + 1).ToString())) + Localizator.fGetRegexText("items_txt_buy_2", "%s", items_prices[item].ToString());
             windowConfirm.SetActive(true);
-            selectItem = s;
+            selectItem = item;
         }
         else
         {
             // A locked hero item tells which hero has to be unlocked first.
-            needOpenWord.SetText(Localizator.fGetRegexText("items_txt_hints_сlose_name", "%s", Localizator.fGetText("items_txt_hero0" + System.Convert.ToString(s + 1))));
+            needOpenWord.SetText(Localizator.fGetRegexText("items_txt_hints_сlose_name", "%s", Localizator.fGetText("items_txt_hero0" + System.Convert.ToString(item + 1))));
             windowNeedOpen.SetActive(true);
         }
     }

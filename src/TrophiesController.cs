@@ -47,15 +47,15 @@ public class TrophiesController
 
     public static void fAddBeans()
     {
-        int num = 0;
+        int beansFound = 0;
         for (int i = 0; i < Game.beansOpen.Length; i++)
         {
             if (Game.beansOpen[i])
             {
-                num++;
+                beansFound++;
             }
         }
-        if (num >= 5)
+        if (beansFound >= 5)
         {
             trophies[13].amount = 1;
         }
@@ -74,35 +74,30 @@ public class TrophiesController
     public static void fAddKnight()
     {
         // Event counters 7 to 11 grow by one per call and have no cap.
-        int num = TrophiesController.trophies[7].amount;
-        TrophiesController.trophies[7].amount = num + 1;
+        TrophiesController.trophies[7].amount++;
     }
 
     public static void fAddGoblin()
     {
-        int num = TrophiesController.trophies[8].amount;
-        TrophiesController.trophies[8].amount = num + 1;
+        TrophiesController.trophies[8].amount++;
     }
 
     public static void fAddGolem()
     {
-        int num = TrophiesController.trophies[9].amount;
-        TrophiesController.trophies[9].amount = num + 1;
+        TrophiesController.trophies[9].amount++;
     }
 
     public static void fAddDragon()
     {
-        int num = TrophiesController.trophies[10].amount;
-        TrophiesController.trophies[10].amount = num + 1;
+        TrophiesController.trophies[10].amount++;
     }
 
     public static void fAddMage()
     {
-        int num = TrophiesController.trophies[11].amount;
-        TrophiesController.trophies[11].amount = num + 1;
+        TrophiesController.trophies[11].amount++;
     }
 
-    public static void fAddWordStars()
+    public static void fAddWorldStars()
     {
         // Always checks five worlds, each covering packs i*packsInWorld up to (i+1)*packsInWorld.
         // Any single world meeting the threshold earns trophy 6.
@@ -133,19 +128,19 @@ public class TrophiesController
 
     public static void fAddMiniGame()
     {
-        int num = 0;
+        int minigamesDone = 0;
         for (int i = 0; i < Game.minigames.Length; i++)
         {
             if (Game.minigames[i])
             {
-                num++;
+                minigamesDone++;
             }
         }
-        if (num >= 1)
+        if (minigamesDone >= 1)
         {
             trophies[1].amount = 1;
         }
-        if (num >= 10)
+        if (minigamesDone >= Const.miniGameCount)
         {
             trophies[5].amount = 1;
         }
@@ -153,15 +148,15 @@ public class TrophiesController
 
     public static void fAddObject()
     {
-        int num = 0;
+        int hiddenDone = 0;
         for (int i = 0; i < Game.hidden.Length; i++)
         {
             if (Game.hidden[i])
             {
-                num++;
+                hiddenDone++;
             }
         }
-        if (num >= 10)
+        if (hiddenDone >= Const.hiddenObjectsCount)
         {
             trophies[0].amount = 1;
         }
@@ -174,7 +169,7 @@ public class TrophiesController
     public static void fCheckStaticTrophies()
     {
         TrophiesController.fAddAmulets();
-        TrophiesController.fAddWordStars();
+        TrophiesController.fAddWorldStars();
         TrophiesController.fAddLevel();
         TrophiesController.fAddMiniGame();
         TrophiesController.fAddMoney();

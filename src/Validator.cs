@@ -85,9 +85,9 @@ public class Validator : MonoBehaviour {
                openCardsValueList.Add(cd.value);
             }
         }
-        foreach (int i in openCardsValueList)
+        foreach (int value in openCardsValueList)
         {
-            if (LevelCash.fValueCorrect(i))
+            if (LevelCash.fValueCorrect(value))
             {
                 return true;
             }

@@ -10,8 +10,8 @@ public class ZoomTarget : MonoBehaviour
     public bool isZoom;
     public string key;
     public float speed;
-    private float oldspeed;
-    private float oldtime;
+    private float startSpeed;
+    private float startTime;
     private float step;
 
     private void Awake()
@@ -20,8 +20,8 @@ public class ZoomTarget : MonoBehaviour
         // Speed in units per frame comes from the z distance alone. With start z 0, finish z 6 and
         // time 3 it is 2.
         speed = Math.Abs((finish - start).z) / time;
-        oldspeed = speed;
-        oldtime = time;
+        startSpeed = speed;
+        startTime = time;
         step = 1;
     }
     void Update()
@@ -72,7 +72,7 @@ public class ZoomTarget : MonoBehaviour
 
     public void SetSpeed()
     {
-        speed = oldspeed;
-        time = oldtime;
+        speed = startSpeed;
+        time = startTime;
     }
 }
